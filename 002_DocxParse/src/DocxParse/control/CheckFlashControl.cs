@@ -1,0 +1,127 @@
+using System.Windows.Forms;
+using NORNELOR.WordImport.DocParse;
+using System.Threading;
+using System.Drawing;
+
+namespace DocxParse.control
+{
+    /// <summary>
+    /// Flashes a label between gray and the colour for a check result, so the user notices that a
+    /// new check has finished.
+    /// </summary>
+    class CheckFlashControl
+    {
+
+        #region "属性"
+        /// <summary>
+        /// 闪烁标签
+        /// </summary>
+        public Label LabelFlash { get; set; }
+
+        /// <summary>
+        /// 检查结果视图标签
+        /// </summary>
+        public Label LabelCheckResultText { get; set; }
+
+        #endregion
+        #region "构造函数"
+
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        /// <param name="labelFlash">闪烁标签</param>
+        /// <param name="labelCheckResultText">检查结果视图标签</param>
+        public CheckFlashControl(Label labelFlash, Label labelCheckResultText)
+        {
+            LabelFlash = labelFlash;
+            LabelCheckResultText = labelCheckResultText;
+
+        }
+
+        #endregion
+
+
+        #region "变量"
+        /// <summary>
+        /// 闪烁间隔
+        /// </summary>
+        int _flashTick = 100;
+        /// <summary>
+        /// 闪烁次数
+        /// </summary>
+        int _flashQuality = 5;
+        /// <summary>
+        /// 报错颜色
+        /// </summary>
+        Color _errorLabel = Color.Red;
+        /// <summary>
+        /// 警告颜色
+        /// </summary>
+        Color _warningLabel = Color.DarkGoldenrod;
+        /// <summary>
+        /// 成功颜色
+        /// </summary>
+        Color _successLabel = Color.ForestGreen;
+        /// <summary>
+        /// 正在运行中颜色
+        /// </summary>
+        Color _spanLabel = Color.Gray;
+        #endregion
+
+
+        #region "委托"
+        private delegate void DLFlash(CheckResultType type);
+        #endregion
+
+
+        #region "公共方法"
+        /// <summary>
+        /// 设置状态
+        /// </summary>
+        public void SetState(CheckResultType type)
+        {
+            DLFlash load = new DLFlash(flash);
+            // BeginInvoke on the delegate runs flash on a thread-pool thread, so the caller
+            // returns at once and the sleeps never block the UI thread. The delegate itself is
+            // passed as the async state, and EndInvoke is never called.
+            load.BeginInvoke(type, null, load);                             
+        }
+        #endregion
+
+        #region "私有方法"
+        private void flash(CheckResultType type)
+        {
+            // Each cycle is 100 ms of gray followed by 300 ms of the result colour. With 5 cycles
+            // the flash lasts about 2 seconds and ends on the result colour.
+            for (int i = _flashQuality; i != 0 ; i--)
+            {
+                // BackColor is set from the pool thread with no Invoke, so this relies on the
+                // control accepting a cross-thread property change.
+                LabelFlash.BackColor = _spanLabel;
+                Thread.Sleep(_flashTick);
+                LabelFlash.BackColor = getColor(type);
+                Thread.Sleep(_flashTick + 200);
+            }
+        }
+        private Color getColor(CheckResultType type) {
+            switch (type)
+            {
+                case CheckResultType.Error:
+                    return _errorLabel;
+                case CheckResultType.Success:
+                    return _successLabel;
+                case CheckResultType.Warning:
+                    return _warningLabel;
+                // Any other value, CheckResultType.none included, falls back to the success
+                // colour.
+                default:
+                    return _successLabel;
+            }
+        
+        }
+        #endregion
+
+
+        
+    }
+}
