@@ -33,7 +33,7 @@ namespace AddinUI.forms
             this.lbPassErr = new System.Windows.Forms.Label();
             this.timer = new System.Windows.Forms.Timer(this.components);
             this.panelMain = new System.Windows.Forms.Panel();
-            this.btnLogin = new WDY.Controls.WinControls.ButtonEx();
+            this.btnLogin = new NORNELOR.Controls.WinControls.ButtonEx();
             this.lbLogining = new System.Windows.Forms.Label();
             this.lblHint = new System.Windows.Forms.Label();
             this.cbAuLogin = new System.Windows.Forms.CheckBox();
@@ -213,7 +213,7 @@ namespace AddinUI.forms
         private AddinUI.controls.CLAccountTextBox tbZH;
         private System.Windows.Forms.Label lblHint;
         private System.Windows.Forms.Label lbLogining;
-        private WDY.Controls.WinControls.ButtonEx btnLogin;
+        private NORNELOR.Controls.WinControls.ButtonEx btnLogin;
         private System.Windows.Forms.Button btnCancel;
     }
 }

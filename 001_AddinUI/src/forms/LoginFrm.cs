@@ -2,13 +2,13 @@ using System;
 using System.Windows.Forms;
 using CCWin;
 using AddinUI.controls;
-using WDY.Tools;
+using NORNELOR.Tools;
 using System.Threading;
 using AddinUI.handler;
 using Newtonsoft.Json.Linq;
 using System.Timers;
-using WDY.Utils;
-using WDY.Utils.Util;
+using NORNELOR.Utils;
+using NORNELOR.Utils.Util;
 using IAddin;
 using Microsoft.Office.Tools.Ribbon;
 
