@@ -7,6 +7,7 @@ using Xunit;
 
 namespace Tests
 {
+    [Collection("addin")]
     public class AddinStartTests
     {
         private const string Login = "8c48cac2-212f-44c2-9178-ba1c8a68c543";

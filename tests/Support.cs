@@ -77,3 +77,70 @@ namespace Tests
             target.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).Invoke(target, args);
     }
 }
+
+namespace Tests
+{
+    /// <summary>
+    /// The resource-server stand-in, started once per run on a free loopback port with an empty store.
+    /// </summary>
+    public static class Server
+    {
+        private static readonly System.Lazy<string> _address = new System.Lazy<string>(() =>
+        {
+            var probe = new System.Net.Sockets.TcpListener(System.Net.IPAddress.Loopback, 0);
+            probe.Start();
+            int port = ((System.Net.IPEndPoint)probe.LocalEndpoint).Port;
+            probe.Stop();
+            string bin = System.AppDomain.CurrentDomain.BaseDirectory;
+            string store = System.IO.Path.Combine(System.IO.Path.GetTempPath(), "store" + System.Guid.NewGuid().ToString("N"));
+            var process = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono",
+                string.Format("\"{0}\" {1} \"{2}\" \"{3}\"", System.IO.Path.Combine(bin, "ResourceServer.exe"), port, System.IO.Path.Combine(bin, "data.json"), store))
+            { UseShellExecute = false, RedirectStandardOutput = true });
+            process.OutputDataReceived += (s, e) => { };
+            process.BeginOutputReadLine();
+            _process = process;
+            for (int i = 0; i < 100; i++)
+            {
+                try { new System.Net.Sockets.TcpClient("127.0.0.1", port).Close(); break; }
+                catch (System.Net.Sockets.SocketException) { System.Threading.Thread.Sleep(100); }
+            }
+            string address = "http://127.0.0.1:" + port;
+            NORNELOR.Utils.Config.OpenApiConfig.ServerAddress = address;
+            return address;
+        });
+
+        private static System.Diagnostics.Process _process;
+
+        public static string Address => _address.Value;
+
+        public static void Stop()
+        {
+            if (_process != null && !_process.HasExited) _process.Kill();
+        }
+
+        /// <summary>
+        /// Credentials for the calls that need a signed-in user.
+        /// </summary>
+        public static void SignIn(string user = "teacher", string password = "123456")
+        {
+            var _ = Address;
+            NORNELOR.Utils.Config.OpenApiConfig.ResourceUserName = user;
+            NORNELOR.Utils.Config.OpenApiConfig.ResourceUserPwd = password;
+        }
+    }
+}
+
+namespace Tests
+{
+    /// <summary>
+    /// Every test class runs in this one collection: the ribbon and the server are shared, and the server stops at the end.
+    /// </summary>
+    [Xunit.CollectionDefinition("addin")]
+    public class AddinCollection : Xunit.ICollectionFixture<AddinCollection.Fixture>
+    {
+        public class Fixture : System.IDisposable
+        {
+            public void Dispose() => Server.Stop();
+        }
+    }
+}

@@ -1,6 +1,7 @@
 // Stands in for the resource server (资源服务端) that the add-in signs in to and uploads to.
 // ResourceServer.exe <port> [dataFile] [storeFolder]   (defaults: data.json, store/ beside the exe)
-// Every zyzx/client/* call needs HTTP Basic credentials of a user in the data file, else 401.
+// Every zyzx/client/* call needs HTTP Basic credentials of a user in the data file, else 401; the code
+// tables and the latest version are open (the stage dialog runs before the first sign-in).
 // JSON answers: {"result":true,"content":...} or {"result":false,"message":"..."} (400 bad input, 404 unknown path).
 // GET  zyzx/client/getUserInfo                              content [{loginid,username,photoaddress,xd,km}]
 // GET  zyzx/client/getUserQx                                text true | false (the user's permission)
@@ -67,7 +68,8 @@ namespace ResourceServer
             Console.WriteLine(ctx.Request.HttpMethod + " " + ctx.Request.Url.PathAndQuery);
             if (!path.StartsWith("zyzx/client/")) { Send(ctx, 404, Fail("未知的接口：" + path)); return; }
             JObject user = Authenticate(ctx.Request.Headers["Authorization"]);
-            if (user == null) { Send(ctx, 401, Fail("用户名或密码错误")); return; }
+            string[] open = { "getStudySection", "getGrade", "getSubjectByGrade", "getLatestVersion" };
+            if (user == null && !open.Contains(path.Substring(12))) { Send(ctx, 401, Fail("用户名或密码错误")); return; }
             JToken content;
             switch (path.Substring(12))
             {
