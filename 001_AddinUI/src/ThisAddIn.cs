@@ -133,9 +133,10 @@ namespace AddinUI
             object handler;
             if (!_handlers.TryGetValue(eRibbon.Click.ClassFullName, out handler))
             {
+                // 已加载的同一程序集（如AddinUI自身）不再加载
                 string path = Path.Combine(_folder, eRibbon.FolderName ?? "", eRibbon.EntryDll);
-                Assembly assembly = AppDomain.CurrentDomain.GetAssemblies()
-                    .FirstOrDefault(a => !a.IsDynamic && string.Equals(Path.GetFullPath(a.Location), Path.GetFullPath(path)))
+                string fullName = AssemblyName.GetAssemblyName(path).FullName;
+                Assembly assembly = AppDomain.CurrentDomain.GetAssemblies().FirstOrDefault(a => a.FullName == fullName)
                     ?? Assembly.LoadFrom(path);
                 handler = Activator.CreateInstance(assembly.GetType(eRibbon.Click.ClassFullName, true));
                 _handlers[eRibbon.Click.ClassFullName] = handler;
