@@ -8,5 +8,6 @@ mono out/server/ResourceServer.exe 8765 &
 server=$!
 trap 'kill $server' EXIT
 doc="${1:-example/试卷.docx}"
+export FONTCONFIG_FILE="$PWD/stubs/WordHost/fonts.conf"
 if [ -n "${DISPLAY:-}" ]; then run=mono; else run="xvfb-run -a mono"; fi
 $run out/wordhost/WordHost.exe --addin out/addin "$doc"
