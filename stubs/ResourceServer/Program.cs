@@ -17,7 +17,7 @@
 // GET  zyzx/client/getLatestVersion                         content "1.0.1"
 // POST zyzx/client/saveZl   multipart, one file: zip with SKJL.db3 + document   [{zlid,id,result,message}] per paper
 // POST zyzx/client/saveSt   multipart, one file: zip with questions.json + images/   {"result":true,"count":N}
-// GET  zyzx/client/getPaperList?xd=&km=&pageIndex=&pageSize=      content [{id,zymc,zygs,xd,km}], total
+// GET  zyzx/client/getPaperList?xd=&km=&zylm=&pageIndex=&pageSize=  content [{id,zymc,zygs,xd,km}], total (zylm: that category and those under it)
 // GET  zyzx/client/getQuestionList?xd=&km=&pageIndex=&pageSize=   content [{id,tx,tg,xx,da,jx}], total
 // GET  zyzx/client/getPaperFile?id=                         the stored document's bytes
 using System;
@@ -203,14 +203,23 @@ namespace ResourceServer
         {
             int pageIndex = Math.Max(1, int.TryParse(q["pageIndex"], out int i) ? i : 1);
             int pageSize = Math.Max(1, int.TryParse(q["pageSize"], out int s) ? s : 10);
+            string xd = Param(q, "xd"), km = Param(q, "km"), zylm = q["zylm"];
             var rows = Directory.GetFiles(StoreFile(kind), "*.json").Select(f => JObject.Parse(File.ReadAllText(f)))
-                .Where(r => (string.IsNullOrEmpty(q["xd"]) || (string)r["xd"] == q["xd"]) && (string.IsNullOrEmpty(q["km"]) || (string)r["km"] == q["km"]))
+                .Where(r => (string)r["xd"] == xd && (string)r["km"] == km && (string.IsNullOrEmpty(zylm) || Under((string)r["zylm"], zylm)))
                 .OrderByDescending(r => (int)r["id"]).ToList();
             return new JObject
             {
                 ["result"] = true, ["total"] = rows.Count,
                 ["content"] = new JArray(rows.Skip((pageIndex - 1) * pageSize).Take(pageSize).Select(r => Pick(r, names)))
             }.ToString(Formatting.None);
+        }
+
+        /// <summary>True when the category is root or lies under it in the category tree.</summary>
+        static bool Under(string category, string root)
+        {
+            for (string c = category; !string.IsNullOrEmpty(c); c = (string)_data["categories"].FirstOrDefault(x => (string)x["id"] == c)?["parentId"])
+                if (c == root) return true;
+            return false;
         }
 
         /// <summary>Unpacks the single uploaded file of a multipart/form-data body into a new temp folder.</summary>

@@ -5,13 +5,7 @@ using System.IO.Compression;
 using Microsoft.Office.Interop.Word;
 using System.Windows.Forms;
 using Microsoft.Office.Tools.Ribbon;
-using WDY.WordImport.OMath;
-using WDY.WordImport.Conversion;
-using WDY.Utils.Word;
-using WDY.WordImport;
-using WDY.Utils.Common;
-using WDY.WordImport.Address;
-using DocxParse.constants;
+using NORNELOR.Utils.Common;
 using IAddin;
 using System.Xml.XPath;
 

@@ -69,11 +69,11 @@ namespace NORNELOR.WordImport.DAL
         }
 
         /// <summary>
-        /// 分页获取学段、学科下的试卷，pageIndex 从 1 开始，最新的在前
+        /// 分页获取学段、学科下的试卷（给出 zylm 时只取该资源分类及其下级分类的），pageIndex 从 1 开始，最新的在前
         /// </summary>
-        public JsPaper GetPaperList(string xd, string km, int pageIndex, int pageSize)
+        public JsPaper GetPaperList(string xd, string km, int pageIndex, int pageSize, string zylm = null)
         {
-            return Get<JsPaper>("zyzx/client/getPaperList", "xd", xd, "km", km, "pageIndex", pageIndex.ToString(), "pageSize", pageSize.ToString());
+            return Get<JsPaper>("zyzx/client/getPaperList", "xd", xd, "km", km, "pageIndex", pageIndex.ToString(), "pageSize", pageSize.ToString(), "zylm", zylm);
         }
 
         /// <summary>

@@ -3,8 +3,6 @@ using System.Collections.Generic;
 using NORNELOR.WordImport.DAL;
 using NORNELOR.Entity;
 using System.Windows.Forms;
-using NORNELOR.Controls.Comm;
-using NORNELOR.WordImport.DAL.View;
 
 namespace CloudResource.Forms
 {

@@ -1,13 +1,9 @@
 using System;
 using System.Windows.Forms;
-using CloudResource.Service.pub;
-using IAddin.Resource;
 using IAddin;
-using WDY.WordImport.Config;
-using WDY.WordImport;
-using WDY.WordImport.Config.Math;
-using WDY.WordImport.Exceptions;
-using DocxParse.controls.enums;
+using NORNELOR.WordImport.Config;
+using NORNELOR.WordImport;
+using NORNELOR.WordImport.Config.Math;
 using DocxParse.common;
 
 namespace DocxParse.common

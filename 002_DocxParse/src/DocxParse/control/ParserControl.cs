@@ -1,6 +1,5 @@
 using System;
 using System.Text;
-using NORNELOR.WordImport.DocCreater;
 using IAddin;
 using NORNELOR.WordImport.DocParse;
 using Novacode;
@@ -13,18 +12,14 @@ using System.Data;
 using NORNELOR.WordImport.Upload;
 using NORNELOR.WordImport.DocParse.Models;
 using NORNELOR.WordImport.DocParse.Entities;
-using DocxParse.utils;
 using DocxParse.common;
 using NORNELOR.WordImport.DocParse.Rules;
 using NORNELOR.WordImport.Config;
 using NORNELOR.Utils.form;
 using System.Drawing;
-using NORNELOR.Utils.frm;
-using NORNELOR.Controls.WinControls.Treeview;
 using DocxParse.frm;
 using NORNELOR.WordImport.DocParse.Regulation;
 using Microsoft.Office.Interop.Word;
-using DocxParse.RemindList;
 
 namespace DocxParse.control
 {
@@ -79,6 +74,23 @@ namespace DocxParse.control
         /// 解析统计窗体
         /// </summary>
         private DocxParse.frm.ParserTotal _frmTotal = null;
+
+        /// <summary>
+        /// 构造函数
+        /// </summary>
+        /// <param name="parent">父控件</param>
+        /// <param name="tvQuestions">试题树</param>
+        /// <param name="flashControl">检查结果闪烁控制</param>
+        internal ParserControl(UserControl parent, TreeView tvQuestions, CheckFlashControl flashControl)
+        {
+            _application = OfficeCache.WordApplication;
+            _parent = parent;
+            _tvQuestions = tvQuestions;
+            _flashControl = flashControl;
+            _flashControl.LabelCheckResultText.Click += lbCheckResult_Click;
+            Markup = new MarkupManager(ComponentCache.Instance.SearchKey.Markup);
+            _markupConfigFile = new MarkupConfigFile();
+        }
         
 
         #region "开始上传"

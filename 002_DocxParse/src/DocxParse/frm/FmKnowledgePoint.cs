@@ -6,7 +6,6 @@ using System.Windows.Forms;
 using DocxParse.common;
 using IAddin;
 using IAddin.Stage;
-using Microsoft.Office.Interop.Word;
 using NORNELOR.Controls.WinControls;
 using NORNELOR.Entity;
 using NORNELOR.WordImport.Config;

@@ -234,10 +234,7 @@ namespace DocxParse.frm
             }
             if (tvwDiectory.Nodes[0].Checked)
             {
-                // The root record carries only text, grade and the root's id, with no edition or
-                // volume fields. Its Tag is cast to KnowledgePoint here, while child Tags are cast
-                // to Directory in GetNode.
-                _addSectionDirecotry = _addSectionDirecotry + _markupTemplate.SectionSplitStart + tvwDiectory.Nodes[0].Text.Replace("，", "") + "，" + _nj + "，" + ((KnowledgePoint)tvwDiectory.Nodes[0].Tag).id + _markupTemplate.SectionSplitEnd + _markupTemplate.SectionSplit;
+                _addSectionDirecotry = _addSectionDirecotry + _markupTemplate.SectionSplitStart + tvwDiectory.Nodes[0].Text.Replace("，", "") + "，" + _nj + "，" + tvwDiectory.Nodes[0].Tag + _markupTemplate.SectionSplitEnd + _markupTemplate.SectionSplit;
             }
             GetNode(tvwDiectory.Nodes[0]);
             // Start and end are the same position, so the range is empty and InsertAfter places

@@ -1,0 +1,136 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.IO;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using CloudResource.Forms;
+using IAddin;
+using IAddin.Stage;
+using NORNELOR.Entity;
+using NORNELOR.WordImport.DAL;
+using Newtonsoft.Json.Linq;
+using Xunit;
+using Word = Microsoft.Office.Interop.Word;
+
+namespace Tests
+{
+    [Collection("addin")]
+    public class PaperUploadTests
+    {
+        public PaperUploadTests()
+        {
+            Server.SignIn();
+            StageConfig.Stage = new StageItem { ID = "03", Name = "初中" };
+            StageConfig.Grade = new StageItem { ID = "08", Name = "七年级" };
+            StageConfig.Course = new StageItem { ID = "math", Name = "数学" };
+        }
+
+        private static T F<T>(object form, string name) => DialogDriver.Field<T>(form, name);
+        private static ComboBox Box(FmPaperUpLoad form, string name) => F<ComboBox>(form, name);
+        private static bool Has(ComboBox box, string id) => box.Items.Cast<ComBoxItem>().Any(i => i.ID == id);
+        private static void Pick(ComboBox box, string id) => box.SelectedItem = box.Items.Cast<ComBoxItem>().First(i => i.ID == id);
+
+        /// <summary>
+        /// Opens FmPaperUpLoad for a saved document as 试卷上传 does; once the cascade has preselected
+        /// 25486 and the subject, step(form, n) plays the user's n-th move (true when done).
+        /// Message boxes are read and closed; the chapter tree picks 1.3 of 第一章.
+        /// </summary>
+        private static List<string> Upload(string name, Func<FmPaperUpLoad, int, List<string>, bool> step)
+        {
+            string folder = Path.Combine(Path.GetTempPath(), "paper" + Guid.NewGuid().ToString("N"));
+            System.IO.Directory.CreateDirectory(folder);
+            var _ = Addin.Instance;
+            var word = (Word._Application)OfficeCache.WordApplication;
+            var doc = word.Documents.Add();
+            doc.Range().InsertAfter("期末测试\r1. 1+1=(  )");
+            doc.SaveAs2(Path.Combine(folder, name));
+            var form = new FmPaperUpLoad((Word.Application)OfficeCache.WordApplication, doc.Path, doc.Name);
+            var messages = new List<string>();
+            int n = 0;
+            using (new DialogDriver(f =>
+            {
+                if (f.GetType().Name == "MessageBoxForm") { messages.Add(F<string>(f, "msgbox_text")); f.Close(); return true; }
+                if (f is FmDirectory dir)
+                {
+                    var tree = F<TreeView>(dir, "tvwDirectory");
+                    if (tree.Nodes.Count == 0) return false;
+                    tree.SelectedNode = tree.Nodes[0].Nodes[0].Nodes[2];
+                    DialogDriver.Call(dir, "tvwDirectory_DoubleClick", tree, EventArgs.Empty);
+                    return true;
+                }
+                if (f != form || n == 0 && ((Box(form, "cbxResTypeChild").SelectedItem as ComBoxItem)?.ID != "25486"
+                    || (Box(form, "cbxSubject").SelectedItem as ComBoxItem)?.ID != "math") || !step(form, n, messages)) return false;
+                n++;
+                return true;
+            }))
+                form.ShowDialog();
+            word.ActiveDocument.Close();
+            return messages;
+        }
+
+        private static void Click(FmPaperUpLoad form, string button) => form.BeginInvoke(new Action(F<Button>(form, button).PerformClick));
+
+        [Fact]
+        public void UploadedPaperIsStoredWithItsRowsAndDocument()
+        {
+            var messages = Upload("期末数学.docx", (form, n, _) =>
+            {
+                switch (n)
+                {
+                    case 0:
+                        if (!Has(Box(form, "cbxResTypeChildChild"), "25492") || !Has(Box(form, "cbxIssuer"), "1101")) return false;
+                        Pick(Box(form, "cbxResTypeChildChild"), "25492");
+                        Pick(Box(form, "cbxIssuer"), "1101");
+                        return true;
+                    case 1:
+                        if (!Has(Box(form, "cbxVersion"), "110101")) return false;
+                        Pick(Box(form, "cbxVersion"), "110101");
+                        F<TextBox>(form, "tbxIntegral").Text = "20";
+                        F<RadioButton>(form, "rbtSchoolPlatform").Checked = true;
+                        Click(form, "btnSelectDirectory");
+                        return true;
+                    case 2:
+                        if (F<TextBox>(form, "tbxDirectoryName").Text != "有理数的加减法1.3") return false;
+                        Click(form, "btnUpLoad");
+                        return true;
+                }
+                return false;
+            });
+            Assert.Equal(new[] { "试卷上传成功！" }, messages);
+
+            var paper = new RestHelper().GetPaperList("03", "math", 1, 10).content.First();
+            Assert.Equal(new[] { "期末数学.docx", "DOCX" }, new[] { paper.zymc, paper.zygs });
+            var args = ((Process)typeof(Server).GetField("_process", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).StartInfo.Arguments;
+            string store = Path.Combine(args.Split('"')[5], "papers");
+            var row = JObject.Parse(File.ReadAllText(Path.Combine(store, paper.id + ".json")));
+            Assert.Equal("25492|DOCX|03|08|math|1101|110101|1101010103|20|02",
+                string.Join("|", new[] { "zylm", "zygs", "xd", "nj", "km", "jcbbid", "jcid", "jcmlid", "zyjf", "zysyfwlx" }.Select(k => (string)row[k])));
+            string file = Path.Combine(store, paper.id, "期末数学.docx");
+            Assert.Contains("1+1", new Word.ApplicationClass().Documents.Open(file).Range().Text);
+        }
+
+        [Fact]
+        public void UploadRefusesEachMissingChoice()
+        {
+            var cases = new List<Action<FmPaperUpLoad>>
+            {
+                f => F<TextBox>(f, "tbxIntegral").Text = "0",
+                f => F<TextBox>(f, "tbxIntegral").Text = "",
+                f => { Pick(Box(f, "cbxResTypeChildChild"), "25490"); Box(f, "cbxSubject").SelectedIndex = 0; },
+                f => Box(f, "cbxGrade").SelectedIndex = 0,
+                f => Box(f, "cbxStudySection").SelectedIndex = 0,
+            };
+            var messages = Upload("单元测试.docx", (form, n, seen) =>
+            {
+                if (seen.Count < n) return false;
+                if (n == cases.Count) { form.Close(); return true; }
+                cases[n](form);
+                Click(form, "btnUpLoad");
+                return true;
+            });
+            Assert.Equal(new[] { "积分的范围在0-9999999之内！", "请选择试卷分类！", "请选择试卷所属科目！", "请选择试卷所属年级！", "请选择试卷所属学段！" }, messages);
+        }
+    }
+}
