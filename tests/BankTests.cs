@@ -150,7 +150,7 @@ namespace Tests
         public void EmptyBankShowsAnEmptyListWithoutError()
         {
             Use("02", "chinese");
-            using (var driver = new DialogDriver(f => { if (f.GetType().Name != "MessageBoxForm") return false; f.Close(); return true; }))
+            using (var driver = new DialogDriver(f => { if (f.GetType().Name != "MessageBoxForm") return false; DialogDriver.Dismiss(f); return true; }))
             {
                 foreach (var pane in new UserControl[] { new UCQuestions(), new UCPapers() })
                     using (var host = new Form())

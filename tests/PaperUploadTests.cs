@@ -51,7 +51,7 @@ namespace Tests
             int n = 0;
             using (new DialogDriver(f =>
             {
-                if (f.GetType().Name == "MessageBoxForm") { messages.Add(F<string>(f, "msgbox_text")); f.Close(); return true; }
+                if (f.GetType().Name == "MessageBoxForm") { messages.Add(F<string>(f, "msgbox_text")); DialogDriver.Dismiss(f); return true; }
                 if (f is FmDirectory dir)
                 {
                     var tree = F<TreeView>(dir, "tvwDirectory");

@@ -36,7 +36,7 @@ namespace Tests
             using (new DialogDriver(form =>
             {
                 if (++ticks > 150) { form.Close(); return false; }
-                if (form.GetType().Name == "MessageBoxForm") { form.Close(); return true; }
+                if (form.GetType().Name == "MessageBoxForm") { DialogDriver.Dismiss(form); return true; }
                 if (!(form is FormBase) || step >= steps.Length) return false;
                 if (steps[step](form)) step++;
                 return true;
@@ -103,6 +103,9 @@ namespace Tests
         [Fact]
         public void KeywordWithoutMatchSaysSo()
         {
+            // The dialog shows its message from a pool thread; under Mono a WinForms context installed there stays on
+            // that pool thread and later swallows the continuations of unrelated requests.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
             var form = new FmKnowledgePoint();
             string message = null;
             using (new DialogDriver(f =>
@@ -110,7 +113,7 @@ namespace Tests
                 if (f.GetType().Name == "MessageBoxForm")
                 {
                     message = f.GetType().GetField("msgbox_text", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic)?.GetValue(f) as string ?? "";
-                    f.Close();
+                    DialogDriver.Dismiss(f);
                     return true;
                 }
                 if (message != null) { form.Close(); return true; }
@@ -120,6 +123,7 @@ namespace Tests
                 return true;
             }))
                 form.ShowDialog();
+            WindowsFormsSynchronizationContext.AutoInstall = true;
             Assert.Equal("未搜索到知识点！", message);
         }
     }

@@ -72,7 +72,7 @@ namespace Tests
                 seen.AddRange(DialogDriver.Field<TreeView>(f, "tvwResult").Nodes.Cast<TreeNode>().SelectMany(n => n.Nodes.Cast<TreeNode>()).Select(n => n.Text));
             else if (f.GetType().Name == "MessageBoxForm") seen.Add(DialogDriver.Field<string>(f, "msgbox_text"));
             else return false;
-            f.Close();
+            DialogDriver.Dismiss(f);
             return true;
         });
 

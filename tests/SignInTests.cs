@@ -68,7 +68,7 @@ namespace Tests
             StageConfig.Course = null;
             using (var driver = new DialogDriver(form =>
             {
-                if (form.GetType().Name == "MessageBoxForm") { form.Close(); return true; }
+                if (form.GetType().Name == "MessageBoxForm") { DialogDriver.Dismiss(form); return true; }
                 if (!(form is FrmConfig config)) return form is LoginFrm;
                 DialogDriver.Field<ComboBox>(config, "cbxStage").SelectedIndex = 2;
                 DialogDriver.Field<ComboBox>(config, "cbxGrade").SelectedIndex = 2;

@@ -70,6 +70,11 @@ namespace Tests
 
         public void Dispose() => _timer.Dispose();
 
+        /// <summary>
+        /// Closes a form on its own thread (a message box shown from a worker thread must not be closed from the test's thread).
+        /// </summary>
+        public static void Dismiss(Form form) => form.BeginInvoke(new Action(form.Close));
+
         public static T Field<T>(object target, string name) =>
             (T)target.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public).GetValue(target);
 
@@ -96,8 +101,8 @@ namespace Tests
             var process = System.Diagnostics.Process.Start(new System.Diagnostics.ProcessStartInfo("mono",
                 string.Format("\"{0}\" {1} \"{2}\" \"{3}\"", System.IO.Path.Combine(bin, "ResourceServer.exe"), port, System.IO.Path.Combine(bin, "data.json"), store))
             { UseShellExecute = false, RedirectStandardOutput = true });
-            process.OutputDataReceived += (s, e) => { };
-            process.BeginOutputReadLine();
+            // Read on a thread of its own: a pool thread blocked on the pipe starves Mono's small thread pool.
+            new System.Threading.Thread(() => process.StandardOutput.ReadToEnd()) { IsBackground = true }.Start();
             _process = process;
             for (int i = 0; i < 100; i++)
             {

@@ -98,8 +98,6 @@ namespace NORNELOR.Tools
                 address += "?" + string.Join("&", parameters.Select(p => Uri.EscapeDataString(p.Key) + "=" + Uri.EscapeDataString(p.Value ?? "")));
             }
             HttpWebRequest request = (HttpWebRequest)WebRequest.Create(address);
-            // 每次调用新建连接：复用已被服务端关闭的连接时，Mono会抛出接收失败
-            request.KeepAlive = false;
             request.Headers[HttpRequestHeader.Authorization] = "Basic " + Convert.ToBase64String(Encoding.UTF8.GetBytes(_userName + ":" + _password));
             return request;
         }

@@ -2,7 +2,6 @@ using System;
 using System.Windows.Forms;
 using IAddin;
 using NORNELOR.WordImport.Config;
-using NORNELOR.WordImport;
 using NORNELOR.WordImport.Config.Math;
 using DocxParse.common;
 
