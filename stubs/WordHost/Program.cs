@@ -16,6 +16,9 @@ namespace WordHost
                 if (args[i] == "--addin" && i + 1 < args.Length) addinDir = args[++i];
                 else document = args[i];
             }
+            // Under Mono a WinForms context installed on a pool thread (a message box shown from a worker) stays on that
+            // thread and swallows later HTTP continuations; the add-in's code posts to the UI with (Begin)Invoke only.
+            WindowsFormsSynchronizationContext.AutoInstall = false;
             Application.EnableVisualStyles();
             Application.Run(new HostForm(Path.GetFullPath(addinDir), document == null ? null : Path.GetFullPath(document)));
         }

@@ -21,8 +21,6 @@ namespace NORNELOR.Controls.WinControls
             FormBorderStyle = FormBorderStyle.None;
             Padding = new Padding(2, 35, 2, 2);
             BackColor = Color.FromArgb(43, 87, 154);
-            _caption.SetBounds(2, 2, Width - 4, 33);
-            _caption.Anchor = AnchorStyles.Top | AnchorStyles.Left | AnchorStyles.Right;
             _caption.BackColor = Color.FromArgb(43, 87, 154);
             _title.Dock = DockStyle.Fill;
             _title.ForeColor = Color.White;
@@ -43,6 +41,12 @@ namespace NORNELOR.Controls.WinControls
                 }
             };
             Controls.Add(_caption);
+        }
+
+        protected override void OnSizeChanged(EventArgs e)
+        {
+            base.OnSizeChanged(e);
+            _caption.SetBounds(2, 2, Width - 4, 33);
         }
 
         /// <summary>
