@@ -50,9 +50,7 @@ namespace Tests
         public void PluginFolderAddsItsGroupWhoseClickOpensItsPane()
         {
             Server.SignIn();
-            IAddin.Stage.StageConfig.Stage = new IAddin.Stage.StageItem { ID = "03", Name = "初中" };
-            IAddin.Stage.StageConfig.Grade = new IAddin.Stage.StageItem { ID = "08", Name = "七年级" };
-            IAddin.Stage.StageConfig.Course = new IAddin.Stage.StageItem { ID = "math", Name = "数学" };
+            Server.ConfigureGrade7Math();
             var group = OfficeCache.MainRibbon.Tabs.Single().Groups.Single(g => g.Label == "试题");
             Assert.Equal(new[] { "试题导入", "试题录入", "试题库", "试卷库", "试卷上传" }, group.Items.Cast<RibbonButton>().Select(b => b.Label));
             Addin.Click("d1e2f3a4-b5c6-4d7e-8f90-a1b2c3d4e5f4");

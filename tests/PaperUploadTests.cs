@@ -22,9 +22,7 @@ namespace Tests
         public PaperUploadTests()
         {
             Server.SignIn();
-            StageConfig.Stage = new StageItem { ID = "03", Name = "初中" };
-            StageConfig.Grade = new StageItem { ID = "08", Name = "七年级" };
-            StageConfig.Course = new StageItem { ID = "math", Name = "数学" };
+            Server.ConfigureGrade7Math();
         }
 
         private static T F<T>(object form, string name) => DialogDriver.Field<T>(form, name);

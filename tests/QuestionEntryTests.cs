@@ -17,9 +17,7 @@ namespace Tests
         public QuestionEntryTests()
         {
             Server.SignIn();
-            StageConfig.Stage = new StageItem { ID = "03", Name = "初中" };
-            StageConfig.Grade = new StageItem { ID = "08", Name = "七年级" };
-            StageConfig.Course = new StageItem { ID = "math", Name = "数学" };
+            Server.ConfigureGrade7Math();
             var _ = Addin.Instance;
         }
 

@@ -26,9 +26,7 @@ namespace Tests
     {
         public QuestionImportTests()
         {
-            StageConfig.Stage = new StageItem { ID = "03", Name = "初中" };
-            StageConfig.Grade = new StageItem { ID = "08", Name = "七年级" };
-            StageConfig.Course = new StageItem { ID = "math", Name = "数学" };
+            Server.ConfigureGrade7Math();
             Server.SignIn();
             var ui = typeof(Microsoft.Office.Tools.Ribbon.RibbonBase).GetProperty("RibbonUI");
             var _ = Addin.Instance;

@@ -23,9 +23,7 @@ namespace Tests
         public SignInTests()
         {
             var _ = Server.Address;
-            StageConfig.Stage = new StageItem { ID = "03", Name = "初中" };
-            StageConfig.Grade = new StageItem { ID = "08", Name = "七年级" };
-            StageConfig.Course = new StageItem { ID = "math", Name = "数学" };
+            Server.ConfigureGrade7Math();
             new UserConfigFile().Delete();
         }
 

@@ -124,6 +124,16 @@ namespace Tests
         }
 
         /// <summary>
+        /// The stage, grade and subject that FrmConfig would save: 初中, 七年级, 数学.
+        /// </summary>
+        public static void ConfigureGrade7Math()
+        {
+            IAddin.Stage.StageConfig.Stage = new IAddin.Stage.StageItem { ID = "03", Name = "初中" };
+            IAddin.Stage.StageConfig.Grade = new IAddin.Stage.StageItem { ID = "08", Name = "七年级" };
+            IAddin.Stage.StageConfig.Course = new IAddin.Stage.StageItem { ID = "math", Name = "数学" };
+        }
+
+        /// <summary>
         /// Credentials for the calls that need a signed-in user.
         /// </summary>
         public static void SignIn(string user = "teacher", string password = "123456")
