@@ -25,6 +25,7 @@ namespace WordHost
         private RibbonBase _ribbon;
         private string _shown;
         private string _activeTab;
+        private const int MinDocumentWidth = 40;
 
         public HostForm(string addinDir, string document)
         {
@@ -62,7 +63,11 @@ namespace WordHost
             this.docTimer.Tick += (s, e) => RefreshDocument();
             this.docTimer.Enabled = true;
             // HostForm
-            this.ClientSize = new Size(1000, 700);
+            // maximised, also where no window manager maximises it
+            this.StartPosition = FormStartPosition.Manual;
+            this.Bounds = Screen.PrimaryScreen.WorkingArea;
+            this.WindowState = FormWindowState.Maximized;
+            this.ClientSizeChanged += (s, e) => { if (paneHost.Visible) ShowPanes(); };
             this.Controls.Add(this.docBox);
             this.Controls.Add(this.paneHost);
             this.Controls.Add(this.ribbonTabs);
@@ -171,22 +176,28 @@ namespace WordHost
             _app.Selection.End = end - docBox.Text.Take(end).Count(c => c == '\n');
         }
 
+        /// <summary>The visible panes side by side at the right, each with a title bar whose × hides it, as Word's do;
+        /// the strip takes its room from the document area and never grows wider than the window leaves for it.</summary>
         private void ShowPanes()
         {
             paneHost.Controls.Clear();
-            int width = 0;
-            for (int i = 0; i < _panes.Count; i++)
+            var shown = Enumerable.Range(0, _panes.Count).Select(i => _panes[i]).Where(p => p.Visible).ToList();
+            int width = shown.Sum(p => p.Width), room = Math.Max(0, ClientSize.Width - MinDocumentWidth);
+            foreach (var pane in shown)
             {
-                var pane = _panes[i];
-                if (!pane.Visible) continue;
-                var frame = new Panel { Dock = DockStyle.Left, Width = pane.Width };
+                var frame = new Panel { Dock = DockStyle.Left, Width = width > room ? pane.Width * room / width : pane.Width };
+                var titleBar = new Panel { Dock = DockStyle.Top, Height = 24, BorderStyle = BorderStyle.FixedSingle };
+                var close = new Button { Text = "×", Dock = DockStyle.Right, Width = 24, FlatStyle = FlatStyle.Flat };
+                close.FlatAppearance.BorderSize = 0;
+                close.Click += (s, e) => pane.Visible = false;
+                titleBar.Controls.Add(new Label { Text = pane.Title, Dock = DockStyle.Fill, TextAlign = ContentAlignment.MiddleLeft });
+                titleBar.Controls.Add(close);
                 pane.Control.Dock = DockStyle.Fill;
                 frame.Controls.Add(pane.Control);
-                frame.Controls.Add(new Label { Text = pane.Title, Dock = DockStyle.Top, Height = 24, TextAlign = ContentAlignment.MiddleLeft, BorderStyle = BorderStyle.FixedSingle });
+                frame.Controls.Add(titleBar);
                 paneHost.Controls.Add(frame);
-                width += pane.Width;
             }
-            paneHost.Width = width;
+            paneHost.Width = Math.Min(width, room);
             paneHost.Visible = width > 0;
         }
         #endregion
