@@ -123,6 +123,18 @@ namespace Tests
             SignInThroughRibbon(remember: false);
             Addin.Click("0f6c1d52-2b8e-4f0e-8d0e-5d1c2a7e9b01");
             Assert.Equal(1, OfficeCache.CustomTaskPanes.Count);
+            var doc = OfficeCache.WordApplication.Documents.Add();
+            doc.Range().InsertAfter("甲");
+            var shown = new System.Collections.Generic.List<string>();
+            using (new DialogDriver(f =>
+            {
+                if (f.GetType().Name != "MessageBoxForm") return false;
+                shown.Add(DialogDriver.Field<string>(f, "msgbox_text"));
+                DialogDriver.Dismiss(f);
+                return true;
+            }))
+                DialogDriver.Call(OfficeCache.CustomTaskPanes[0].Control, "btnViewFilePath_Click", null, EventArgs.Empty);
+            Assert.Equal(new[] { doc.FullName }, shown);
             Addin.Click(Logout);
             Assert.Equal(0, OfficeCache.CustomTaskPanes.Count);
             Assert.True(Addin.Control(Login).Visible);

@@ -26,13 +26,7 @@ namespace AddinUI.controls
         {
             // Word's ActiveDocument throws when no document is open.
             string filePath = _application.ActiveDocument.FullName;
-            // Each pass reads the main text story, so its text is shown once per story in the
-            // document.
-            for (int i = 0; i < _application.ActiveDocument.StoryRanges.Count; i++)
-            {
-                var ranges = _application.ActiveDocument.StoryRanges[WdStoryType.wdMainTextStory];
-                MessageBox.Show(ranges.Text);
-            }
+            MessageBox.Show(filePath);
         }
 
         protected override void Dispose(bool disposing)
