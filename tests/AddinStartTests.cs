@@ -63,6 +63,29 @@ namespace Tests
         }
 
         [Fact]
+        public void MergeTakesAddinsWithoutTabs()
+        {
+            var type = typeof(ERibbon).Assembly.GetType("AddinUI.model.EAddin");
+            object Load(string xml)
+            {
+                var ds = new System.Data.DataSet();
+                ds.ReadXml(new System.IO.StringReader(xml));
+                return type.GetMethod("Get").Invoke(System.Activator.CreateInstance(type), new object[] { ds });
+            }
+            System.Collections.ICollection Merge(object addin, object plugin)
+            {
+                var plugins = (System.Collections.IList)System.Activator.CreateInstance(typeof(System.Collections.Generic.List<>).MakeGenericType(type));
+                plugins.Add(plugin);
+                type.GetMethod("Merge", System.Reflection.BindingFlags.Instance | System.Reflection.BindingFlags.NonPublic).Invoke(addin, new object[] { plugins });
+                return (System.Collections.ICollection)type.GetProperty("Tabs").GetValue(addin);
+            }
+            const string noTab = "<config><addin entrydll=\"NoTab.dll\" /></config>";
+            var main = Load(System.IO.File.ReadAllText(System.IO.Path.Combine(System.AppDomain.CurrentDomain.BaseDirectory, "TestPlugin/addin.xml")));
+            Assert.Equal(2, Merge(main, Load(noTab)).Count);
+            Assert.Empty(Merge(Load(noTab), main));
+        }
+
+        [Fact]
         public void ClicksOfOneClassReachOneInstance()
         {
             var handlers = DialogDriver.Field<System.Collections.Generic.Dictionary<string, object>>(Addin.Instance, "_handlers");

@@ -12,7 +12,7 @@ namespace AddinUI.model
     /// </summary>
     class EAddin
     {
-        private IList<ETab> _tabs;
+        private IList<ETab> _tabs = new List<ETab>();
 
         public IList<ETab> Tabs
         {
@@ -73,7 +73,7 @@ namespace AddinUI.model
             //创建tab
             if (source.Tables.IndexOf(key.TabKey.TName) == -1)
             {
-                // Without a tab table the addin keeps only its entry DLL, and Tabs is not created.
+                // Without a tab table the addin keeps only its entry DLL, and Tabs stays empty.
                 return this;
             }
             foreach (DataRow dr in source.Tables[key.TabKey.TName].Rows)
@@ -99,11 +99,6 @@ namespace AddinUI.model
                     DisplayName = string.IsNullOrEmpty(displayName) ? "资源工具" : displayName,
                 };
                 entityTab.Get(source, dr);
-                // The list is created lazily, so Tabs stays null when no row parses.
-                if (_tabs == null)
-                {
-                    _tabs = new List<ETab>();
-                }
                 _tabs.Add(entityTab);
             }
             return this;
