@@ -195,6 +195,7 @@ namespace AddinUI.forms
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
             this.Text = "登录";
             this.Load += new System.EventHandler(this.LoginFrm_Load);
+            this.FormClosed += new System.Windows.Forms.FormClosedEventHandler(this.LoginFrm_FormClosed);
             this.Shown += new System.EventHandler(this.LoginFrm_Shown);
             this.panelMain.ResumeLayout(false);
             this.panelMain.PerformLayout();

@@ -113,15 +113,21 @@ namespace AddinUI.forms
 
         private void btnLogin_Click(object sender, EventArgs e)
         {
-            // Prevents a second background login while one is running. The flag is only set inside
-            // the background action.
+            // Prevents a second background login while one is running. The flag is set before the
+            // background action is queued, so a second click in between is refused too.
             if (_isStart){
                 return;
             }
+            // A login started here ends a pending auto-login countdown.
+            timer.Stop();
             try
             {
                 if (!LoginCheck().Equals("200"))
+                {
+                    this._isLogining = false;
+                    this.lbLogining.Visible = false;
                     return;
+                }
                 User.curLoginInfo.zh=tbZH.Text.Trim();
                 User.curLoginInfo.password=tbPassWord.Text.Trim();
                 AbstractAddin.pwd = tbPassWord.Text.Trim();
@@ -133,10 +139,10 @@ namespace AddinUI.forms
                     this.lbLogining.Visible = true;
                     new Action(viewLogining).BeginInvoke(null, null);
                 }
+                _isStart = true;
                 new Action(() => { 
                     try
                     {
-                        _isStart = true;
                         if (_loginHandler == null)
                         {
                              _loginHandler = new LoginHandler();
@@ -302,6 +308,13 @@ namespace AddinUI.forms
                 timer.Enabled = false;
                 _isStart = false;
             }
+        }
+
+        private void LoginFrm_FormClosed(object sender, FormClosedEventArgs e)
+        {
+            // Closing the window by any means ends a pending auto-login and the animation thread.
+            timer.Stop();
+            this._isLogining = false;
         }
 
         private void LoginFrm_Shown(object sender, EventArgs e)

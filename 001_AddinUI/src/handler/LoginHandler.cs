@@ -38,7 +38,8 @@ namespace AddinUI.handler
                 string url = "zyzx/client/getUserInfo";
                 OpenApiHelper apiHelper = new OpenApiHelper(User.curLoginInfo.zh, User.curLoginInfo.password);
                 string response = apiHelper.Get(url, null);
-                loginResult = JsonConvert.DeserializeObject<UserLoginInfo>(response);
+                // An empty body deserializes to null; Valid then reports it as unrecognised.
+                loginResult = JsonConvert.DeserializeObject<UserLoginInfo>(response) ?? new UserLoginInfo();
                 loginResult.PopWinError = false;
                 loginResult.Valid(response);
                 if (loginResult == null || loginResult.content == null || loginResult.content.Count.Equals(0))

@@ -122,9 +122,8 @@ namespace AddinUI.model
             if (subRibbondr == null) { return; }
             Guid id;
             if (!Guid.TryParse(subRibbondr[key.RibbonKey.Id].ToString(), out id)) { return; }
-            // Column checks use the ribbon table, so the subribbon table is expected to share its
-            // column names.
-            DataColumnCollection columns = source.Tables[key.RibbonKey.TName].Columns;
+            // The image and click columns are optional in the subribbon table too.
+            DataColumnCollection columns = source.Tables[key.RibbonKey.TNameSubRibbon].Columns;
             //VAL
             Id = id;
             Name = subRibbondr[key.RibbonKey.Name].ToString();
