@@ -83,6 +83,12 @@ namespace Tests
             File.Copy(AppDomain.CurrentDomain.BaseDirectory + "/../../example/试卷.docx", paper);
             var seen = new List<string>();
             var view = Import(paper, seen);
+            var flash = DialogDriver.Field<Label>(view, "lbFlash");
+            var offThread = new List<bool>();
+            flash.BackColorChanged += (s, e) => offThread.Add(flash.InvokeRequired);
+            for (int i = 0; i < 25; i++) { Application.DoEvents(); Thread.Sleep(100); }
+            Assert.NotEmpty(offThread);
+            Assert.DoesNotContain(true, offThread);
             Assert.Equal("选择题:10,20|填空题:30,40|综合题:52", string.Join("|", DialogDriver.Field<TreeView>(view, "tvQuestions").Nodes.Cast<TreeNode>()
                 .Select(t => t.Text + ":" + string.Join(",", t.Nodes.Cast<TreeNode>().Select(n => n.Text.Split('.')[0] + n.Nodes.Count)))));
             Assert.Equal("有警告错误（点击查看详情）", Label(view));

@@ -301,7 +301,7 @@ namespace Microsoft.Office.Interop.Word
         {
             var replace = Replace == null || Replace is Missing ? WdReplace.wdReplaceNone : (WdReplace)Convert.ToInt32(Replace);
             return _range.Doc.Find(_range.Start, _range.End, FindText as string ?? Text, MatchCase is bool b && b,
-                Font.ColorIndex == WdColorIndex.wdGreen, ReplaceWith as string ?? Replacement.Text, replace);
+                Format is bool format && format && Font.ColorIndex == WdColorIndex.wdGreen, ReplaceWith as string ?? Replacement.Text, replace);
         }
     }
 

@@ -95,11 +95,10 @@ namespace DocxParse.control
             // the flash lasts about 2 seconds and ends on the result colour.
             for (int i = _flashQuality; i != 0 ; i--)
             {
-                // BackColor is set from the pool thread with no Invoke, so this relies on the
-                // control accepting a cross-thread property change.
-                LabelFlash.BackColor = _spanLabel;
+                // BackColor is posted to the label's UI thread; only the sleeps run on the pool thread.
+                LabelFlash.BeginInvoke(new MethodInvoker(() => LabelFlash.BackColor = _spanLabel));
                 Thread.Sleep(_flashTick);
-                LabelFlash.BackColor = getColor(type);
+                LabelFlash.BeginInvoke(new MethodInvoker(() => LabelFlash.BackColor = getColor(type)));
                 Thread.Sleep(_flashTick + 200);
             }
         }

@@ -377,8 +377,9 @@ namespace DocxParse.control
             findObject.Replacement.Text = "";
             object replaceAll = WdReplace.wdReplaceAll;
             object rObj = Type.Missing;
+            object format = true;
             findObject.Execute(findObject.Text, ref rObj, ref rObj, ref rObj, ref rObj,
-                ref rObj, ref rObj, ref rObj, ref rObj, ref rObj,
+                ref rObj, ref rObj, ref rObj, ref format, ref rObj,
                 ref replaceAll, ref rObj, ref rObj, ref rObj, ref rObj);
         }
 
