@@ -100,13 +100,68 @@ namespace Tests
 
             var paper = new RestHelper().GetPaperList("03", "math", 1, 10).content.First();
             Assert.Equal(new[] { "期末数学.docx", "DOCX" }, new[] { paper.zymc, paper.zygs });
-            var args = ((Process)typeof(Server).GetField("_process", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).StartInfo.Arguments;
-            string store = Path.Combine(args.Split('"')[5], "papers");
-            var row = JObject.Parse(File.ReadAllText(Path.Combine(store, paper.id + ".json")));
-            Assert.Equal("25492|DOCX|03|08|math|1101|110101|1101010103|20|02",
-                string.Join("|", new[] { "zylm", "zygs", "xd", "nj", "km", "jcbbid", "jcid", "jcmlid", "zyjf", "zysyfwlx" }.Select(k => (string)row[k])));
-            string file = Path.Combine(store, paper.id, "期末数学.docx");
+            Assert.Equal("25492|DOCX|03|08|math|1101|110101|1101010103|20|02", Stored(paper.id));
+            string file = Path.Combine(Store(), paper.id, "期末数学.docx");
             Assert.Contains("1+1", new Word.ApplicationClass().Documents.Open(file).Range().Text);
+        }
+
+        /// <summary>The server stand-in's folder of uploaded papers.</summary>
+        private static string Store()
+        {
+            var args = ((Process)typeof(Server).GetField("_process", BindingFlags.NonPublic | BindingFlags.Static).GetValue(null)).StartInfo.Arguments;
+            return Path.Combine(args.Split('"')[5], "papers");
+        }
+
+        /// <summary>The stored row of a paper: category, format, stage, grade, subject, textbook ids, points and sharing.</summary>
+        private static string Stored(string id)
+        {
+            var row = JObject.Parse(File.ReadAllText(Path.Combine(Store(), id + ".json")));
+            return string.Join("|", new[] { "zylm", "zygs", "xd", "nj", "km", "jcbbid", "jcid", "jcmlid", "zyjf", "zysyfwlx" }.Select(k => (string)row[k]));
+        }
+
+        [Fact]
+        public void FailedTableWriteIsReportedAndAChangedTextbookDropsItsChapter()
+        {
+            int ticks = 0;
+            var messages = Upload("期中数学.docx", (form, n, seen) =>
+            {
+                switch (n)
+                {
+                    case 0:
+                        if (!Has(Box(form, "cbxResTypeChildChild"), "25491") || !Has(Box(form, "cbxIssuer"), "1101")) return false;
+                        Pick(Box(form, "cbxResTypeChildChild"), "25491");
+                        Pick(Box(form, "cbxIssuer"), "1101");
+                        return true;
+                    case 1:
+                        if (!Has(Box(form, "cbxVersion"), "110101")) return false;
+                        Pick(Box(form, "cbxVersion"), "110101");
+                        Click(form, "btnSelectDirectory");
+                        return true;
+                    case 2:
+                        if (F<TextBox>(form, "tbxDirectoryName").Text != "有理数的加减法1.3") return false;
+                        Pick(Box(form, "cbxVersion"), "110102");
+                        // A local database whose secondary table lacks its columns: that write fails.
+                        CloudResource.DAL.BaseDAL.Execute("drop table t_zyzx_zl_cb; create table t_zyzx_zl_cb (id integer primary key autoincrement)");
+                        Click(form, "btnUpLoad");
+                        return true;
+                    case 3:
+                        if (seen.Count == 0 && ++ticks < 50) return false;
+                        File.Delete(Path.Combine(NORNELOR.Utils.AppPath.StartupPath, "resupload.db3"));
+                        Click(form, "btnUpLoad");
+                        return true;
+                    case 4:
+                        if (seen.Count < 2 && ++ticks < 100) return false;
+                        form.Close();
+                        return true;
+                }
+                return false;
+            });
+            Assert.Equal(2, messages.Count);
+            Assert.StartsWith("试卷上传失败，失败原因为", messages[0]);
+            Assert.Equal("试卷上传成功！", messages[1]);
+            var paper = new RestHelper().GetPaperList("03", "math", 1, 10).content.First();
+            Assert.Equal("期中数学.docx", paper.zymc);
+            Assert.Equal("25491|DOCX|03|08|math|1101|110102|||01", Stored(paper.id));
         }
 
         [Fact]

@@ -464,6 +464,9 @@ namespace CloudResource.Forms
         private void cbxVersion_SelectedIndexChanged(object sender, EventArgs e)
         {
             ComBoxItem item = cbxVersion.SelectedItem as ComBoxItem;
+            // A chapter belongs to one textbook, so any change of textbook clears it.
+            m_jcmlid = string.Empty;
+            this.tbxDirectoryName.Text = string.Empty;
             if (item != null && item.ID != string.Empty && item.ID != "0")
             {
                 m_jcid = item.ID;
@@ -472,7 +475,6 @@ namespace CloudResource.Forms
             else
             {
                 m_jcid = string.Empty;
-                this.tbxDirectoryName.Text = string.Empty;
                 btnSelectDirectory.Enabled = false;
             }
         }
@@ -524,8 +526,8 @@ namespace CloudResource.Forms
         /// <param name="e"></param>
         private void btnUpLoad_Click(object sender, EventArgs e)
         {
-            // A second click while an upload runs is refused; IsUpLoad is set at the start of the
-            // background work and cleared when it ends or is cancelled.
+            // A second click while an upload runs is refused; IsUpLoad is set before the background
+            // work is queued and cleared when it ends or is cancelled.
             if (IsUpLoad)
             {
                 WDMessageBox.ShowInformation("正在上传试卷！");
@@ -542,50 +544,48 @@ namespace CloudResource.Forms
                 // through setProgress and showInfor.
                 Action callback = new Action(() =>
                 {
-                    IsUpLoad = true;
                     IsCancel = false;
-
-                    // IsCancel is tested between steps so a cancel takes effect at the next
-                    // checkpoint rather than mid-step.
-                    if (IsCancel)
+                    try
                     {
-                        return;
-                    }
-                    // The local tables and sqlite_sequence are emptied first so the database
-                    // copied into the zip holds only this paper, and the autoincrement id starts
-                    // again.
-                    deleteLocal();      //清空本地表资源
-
-                    setProgress(10);
-                    //上传资源
-                    if (Addzlb() > 0)
-                    {
-
+                        // IsCancel is tested between steps so a cancel takes effect at the next
+                        // checkpoint rather than mid-step.
                         if (IsCancel)
                         {
                             return;
                         }
-                        //获取最大ID用于外键关联
-                        m_zlid = zlbBLL.GetMaxID();
+                        // The local tables and sqlite_sequence are emptied first so the database
+                        // copied into the zip holds only this paper, and the autoincrement id starts
+                        // again.
+                        deleteLocal();      //清空本地表资源
 
-                        if (!Addzlcb())
+                        setProgress(10);
+                        //上传资源
+                        if (Addzlb() > 0)
                         {
-                            throw new Exception("写入试卷从表失败，上传中止！");
-                        }
 
-                        if (IsCancel)
-                        {
-                            return;
-                        }
+                            if (IsCancel)
+                            {
+                                return;
+                            }
+                            //获取最大ID用于外键关联
+                            m_zlid = zlbBLL.GetMaxID();
 
-                        if (!Addzlbqx())
-                        {
-                            throw new Exception("写入试卷权限表失败，上传中止！");
-                        }
+                            if (!Addzlcb())
+                            {
+                                throw new Exception("写入试卷从表失败，上传中止！");
+                            }
 
-                        setProgress(20);
-                        try
-                        {
+                            if (IsCancel)
+                            {
+                                return;
+                            }
+
+                            if (!Addzlbqx())
+                            {
+                                throw new Exception("写入试卷权限表失败，上传中止！");
+                            }
+
+                            setProgress(20);
                             if (IsCancel)
                             {
                                 return;
@@ -630,28 +630,29 @@ namespace CloudResource.Forms
                                 setProgress(0);
                             }
                         }
-                        catch (Exception ex)
+                    }
+                    catch (Exception ex)
+                    {
+                        // After a user cancel the aborted request also throws; the error is
+                        // then neither logged nor shown.
+                        if (!IsCancel)
                         {
-                            // After a user cancel the aborted request also throws; the error is
-                            // then neither logged nor shown.
-                            if (!IsCancel)
-                            {
-                                Logger.ErrorWriteLog("试卷上传失败，失败原因:" + ex.ToString() + "\r\n返回的结果信息：" + response);
-                                var error = string.Format("试卷上传失败，失败原因为{0}", UploadResponseResult.GetError(response, result, ex));
-                                setProgress(0);
+                            Logger.ErrorWriteLog("试卷上传失败，失败原因:" + ex.ToString() + "\r\n返回的结果信息：" + response);
+                            var error = string.Format("试卷上传失败，失败原因为{0}", UploadResponseResult.GetError(response, result, ex));
+                            setProgress(0);
 
-                                showInfor(Msg.error, error);
-                            }
+                            showInfor(Msg.error, error);
                         }
-                        finally
-                        {
-                            // Cleared in every exit path of the try, including the early returns
-                            // on cancel.
-                            IsUpLoad = false;
-                        }
+                    }
+                    finally
+                    {
+                        // Cleared in every exit path of the try, including the early returns
+                        // on cancel.
+                        IsUpLoad = false;
                     }
                 });
 
+                IsUpLoad = true;
                 callback.BeginInvoke(null, null);
             }
         }
