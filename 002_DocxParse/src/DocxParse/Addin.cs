@@ -99,6 +99,7 @@ namespace DocxParse
                 upload.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
                 // Modal, so the handler returns only after the upload dialog closes.
                 upload.ShowDialog();
+                upload.Dispose();
             }
         }
     }

@@ -45,7 +45,7 @@ namespace CloudResource.Forms
             TreeNode treeNode = tvwDirectory.SelectedNode;
             // The root node has no Tag, so double-clicking it raises nothing. Neither does a
             // double-click with no selected node.
-            Directory directory = (Directory)treeNode.Tag;
+            Directory directory = (Directory)treeNode?.Tag;
             if (SelectNode_Event != null&&directory!=null)
             {
                 SelectNode_Event(directory);

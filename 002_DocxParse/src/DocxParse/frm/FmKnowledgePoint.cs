@@ -111,9 +111,7 @@ namespace DocxParse.frm
         public void AsyncCallbackGetResSyncInfo(IAsyncResult asyncResult)
         {
             var _knowledgePointResult = _getKnowledgePointHandler.EndInvoke(asyncResult);
-            // The result is dereferenced here before the null check below, so a null result throws
-            // at this line.
-            if(!_knowledgePointResult.Success)
+            if(_knowledgePointResult == null || !_knowledgePointResult.Success)
             {
                 _isStartSearch = false;
                 return;   
@@ -144,35 +142,35 @@ namespace DocxParse.frm
             if (_isStartSearch){return;} //如果搜索线程启动了 直接返回
             _isStartSearch = true;
             _isStartKeySearch = false;
-            // BeginInvoke on the form runs GetKnowledgePointChild on the UI thread, not on a
-            // worker thread, so this lookup blocks the dialog until the server answers.
-            BeginInvoke(new GetKnowledgePointByID_Invoke(GetKnowledgePointChild), node, id);
+            // BeginInvoke on the delegate runs GetKnowledgePointChild on a thread-pool thread, so
+            // the dialog stays responsive; the tree is updated through Invoke.
+            new GetKnowledgePointByID_Invoke(GetKnowledgePointChild).BeginInvoke(node, id, null, null);
         }
 
         //通过知识点ID获取子知识点
         public void GetKnowledgePointChild(TreeNode node, string id)
         {
             var _knowledgePointResult = resSynBLL.GetKnowledgePointByIDInfo(GlobalPaper.StudySectioinId, GlobalPaper.SubjectId, id);
-            if (!_knowledgePointResult.Success)
+            if (_knowledgePointResult == null || !_knowledgePointResult.Success)
             {
                 _isStartSearch = false;
                 return;   
             }
             if (_knowledgePointResult != null && _knowledgePointResult.content != null && _knowledgePointResult.content.Count > 0)
             {
-                // The initial or "view all" load rebuilds the tree under a single synthetic root
-                // for the current course. That root's Tag carries the course ID, so it can be
-                // ticked like any other point.
-                if (node == null && string.IsNullOrEmpty(id))
-                {
-                    tvwDiectory.Nodes.Clear();
-                    var testNode2 = new TreeNode { Text = StageConfig.Course.Name };
-                    testNode2.Tag = new KnowledgePoint { id = StageConfig.Course.ID, zsdmc = StageConfig.Course.Name };
-                    tvwDiectory.Nodes.Add(testNode2);
-                    node = testNode2;
-                }
                 Invoke((EventHandler)delegate
                 {
+                    // The initial or "view all" load rebuilds the tree under a single synthetic root
+                    // for the current course. That root's Tag carries the course ID, so it can be
+                    // ticked like any other point.
+                    if (node == null && string.IsNullOrEmpty(id))
+                    {
+                        tvwDiectory.Nodes.Clear();
+                        var testNode2 = new TreeNode { Text = StageConfig.Course.Name };
+                        testNode2.Tag = new KnowledgePoint { id = StageConfig.Course.ID, zsdmc = StageConfig.Course.Name };
+                        tvwDiectory.Nodes.Add(testNode2);
+                        node = testNode2;
+                    }
                     AddNode(node, _knowledgePointResult.content);
                     node.Expand();
                 });
