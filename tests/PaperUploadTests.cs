@@ -68,6 +68,15 @@ namespace Tests
             return messages;
         }
 
+        /// <summary>The user's first move: the paper's category and the textbook issuer 1101, once both lists are loaded.</summary>
+        private static bool PickCategoryAndIssuer(FmPaperUpLoad form, string category)
+        {
+            if (!Has(Box(form, "cbxResTypeChildChild"), category) || !Has(Box(form, "cbxIssuer"), "1101")) return false;
+            Pick(Box(form, "cbxResTypeChildChild"), category);
+            Pick(Box(form, "cbxIssuer"), "1101");
+            return true;
+        }
+
         private static void Click(FmPaperUpLoad form, string button) => form.BeginInvoke(new Action(F<Button>(form, button).PerformClick));
 
         [Fact]
@@ -78,10 +87,7 @@ namespace Tests
                 switch (n)
                 {
                     case 0:
-                        if (!Has(Box(form, "cbxResTypeChildChild"), "25492") || !Has(Box(form, "cbxIssuer"), "1101")) return false;
-                        Pick(Box(form, "cbxResTypeChildChild"), "25492");
-                        Pick(Box(form, "cbxIssuer"), "1101");
-                        return true;
+                        return PickCategoryAndIssuer(form, "25492");
                     case 1:
                         if (!Has(Box(form, "cbxVersion"), "110101")) return false;
                         Pick(Box(form, "cbxVersion"), "110101");
@@ -128,10 +134,7 @@ namespace Tests
                 switch (n)
                 {
                     case 0:
-                        if (!Has(Box(form, "cbxResTypeChildChild"), "25491") || !Has(Box(form, "cbxIssuer"), "1101")) return false;
-                        Pick(Box(form, "cbxResTypeChildChild"), "25491");
-                        Pick(Box(form, "cbxIssuer"), "1101");
-                        return true;
+                        return PickCategoryAndIssuer(form, "25491");
                     case 1:
                         if (!Has(Box(form, "cbxVersion"), "110101")) return false;
                         Pick(Box(form, "cbxVersion"), "110101");
