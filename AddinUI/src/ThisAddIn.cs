@@ -55,7 +55,7 @@ namespace AddinUI
                 if (File.Exists(Path.Combine(dir, ConfigFile)))
                 {
                     EAddin plugin = Load(Path.Combine(dir, ConfigFile));
-                    plugin._FolderName = Path.GetFileName(dir);
+                    plugin.FolderName = Path.GetFileName(dir);
                     plugins.Add(plugin);
                 }
             }

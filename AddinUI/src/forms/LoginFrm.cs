@@ -319,12 +319,12 @@ namespace AddinUI.forms
 
         private void LoginFrm_Shown(object sender, EventArgs e)
         {
-            TestDelegate();
+            PressAltKey();
         }
 
-        private static void TestDelegate()
+        private static void PressAltKey()
         {
-            KeybdEvent.KeyBoardDo(new int[] { 18 });
+            KeybdEvent.KeyBoardDo(new int[] { (int)Keys.Menu });
         }
 
     }

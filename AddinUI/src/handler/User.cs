@@ -21,7 +21,7 @@ namespace AddinUI.handler
     /// </summary>
     public class User : AbstractAddin
     {
-        private Microsoft.Office.Tools.Ribbon.RibbonButton _logonRiddonButton;
+        private Microsoft.Office.Tools.Ribbon.RibbonButton _logonRibbonButton;
         /// <summary>
         /// Static, so LoginHandler.GetUserInfo reads the same credentials.
         /// </summary>
@@ -61,7 +61,7 @@ namespace AddinUI.handler
                 }
                 if (conform==null)
                 {
-                    _logonRiddonButton = (RibbonButton)sender;
+                    _logonRibbonButton = (RibbonButton)sender;
                     LoginFrm lf = new LoginFrm();
                     var result = lf.ShowDialog();
                     // Signed in only when the dialog returns OK and a user name was set. The
@@ -70,7 +70,7 @@ namespace AddinUI.handler
                     if (result == DialogResult.OK && !string.IsNullOrEmpty(AbstractAddin.username))
                     {
                         _isLogon = true;
-                        _logonRiddonButton.Visible = false;
+                        _logonRibbonButton.Visible = false;
                         var splitButton=(RibbonSplitButton)MainButtonManager.Show("e655e622-c155-4d52-8462-8fb0db2f6a62");
                         splitButton.Label = AbstractAddin.username;
                     }
@@ -185,11 +185,11 @@ namespace AddinUI.handler
             string json = "[" + FileOperate.ReadFile(_fullpath) + "]";
             if (json != null)
             {
-                var conifgs = JsonConvert.DeserializeObject<List<UserInfo>>(json);
-                if (conifgs != null)
+                var configs = JsonConvert.DeserializeObject<List<UserInfo>>(json);
+                if (configs != null)
                 {
                     UserInfo config = null;
-                    foreach (var item in conifgs)
+                    foreach (var item in configs)
                     {
                         config = item;
                         break;

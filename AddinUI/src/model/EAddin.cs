@@ -28,7 +28,7 @@ namespace AddinUI.model
         }
         private string _entryDll;
 
-        public string _EntryDll
+        public string EntryDll
         {
             get
             {
@@ -42,7 +42,7 @@ namespace AddinUI.model
         }
         private string _folderName;
 
-        public string _FolderName
+        public string FolderName
         {
             get
             {
@@ -188,12 +188,12 @@ namespace AddinUI.model
                         //执行group的合并
                         foreach (EGroup eGroup in eTab.Groups)
                         {
-                            // kk keeps the snapshot's index aligned with currentTab.Groups, which
+                            // groupIndex keeps the snapshot's index aligned with currentTab.Groups, which
                             // has the same order.
-                            IList<EGroup> currentGoups = currentTab.Groups.ToList();
-                            int kk = 0;
+                            IList<EGroup> currentGroups = currentTab.Groups.ToList();
+                            int groupIndex = 0;
                             bool isIn = false;
-                            foreach (EGroup cGroup in currentGoups)
+                            foreach (EGroup cGroup in currentGroups)
                             {
                                 if (eGroup.Id.Equals(cGroup.Id))
                                 {
@@ -203,11 +203,11 @@ namespace AddinUI.model
                                     {
                                         // For a matching group, plug-in ribbons are appended after
                                         // the existing ones, with no de-duplication by ribbon Id.
-                                        currentTab.Groups[kk].Ribbons.Add(eRibbon);
+                                        currentTab.Groups[groupIndex].Ribbons.Add(eRibbon);
                                     }
                                     isIn = true;
                                 }
-                                kk++;
+                                groupIndex++;
                             }
 
                             if (!isIn)

@@ -39,14 +39,14 @@ namespace AddinUI.model
             }
             Guid id;
             // A non-GUID id leaves the group empty, but ETab still adds it.
-            if (!Guid.TryParse(groupdr["id"].ToString(), out id))
+            if (!Guid.TryParse(groupdr[key.GroupKey.Id].ToString(), out id))
             {
                 return;
             }
             Id = id;
-            DisplayName = groupdr["displayname"].ToString();
+            DisplayName = groupdr[key.GroupKey.DisplayName].ToString();
             // sort must be an integer; int.Parse throws otherwise.
-            Sort = int.Parse(groupdr["sort"].ToString());
+            Sort = int.Parse(groupdr[key.GroupKey.Sort].ToString());
             //ribbons
             string condition = string.Format("{0}={1}", key.GroupKey.Group_Id, groupdr[key.GroupKey.Group_Id]);
             DataRow[] ribbonRows = source.Tables[key.RibbonRelationKey.TName].Select(condition);
@@ -78,7 +78,7 @@ namespace AddinUI.model
                 ribbon = new ERibbon();
                 ribbon.Get(source, row);
                 // Rows without a name are not added.
-                if (ribbon.Vaild())
+                if (ribbon.Valid())
                 {
                     _ribbons.Add(ribbon);
                 }

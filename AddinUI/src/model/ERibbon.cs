@@ -111,7 +111,7 @@ namespace AddinUI.model
             {
                 subribbon = new ERibbon();
                 subribbon.GetSub(source, row);
-                if (subribbon.Vaild())
+                if (subribbon.Valid())
                 {
                     this.Ribbons.Add(subribbon);
                 }
@@ -142,7 +142,7 @@ namespace AddinUI.model
         /// 
         /// 现在的判别标准仅仅是判别是否存在name信息
         /// </summary>
-        public bool Vaild()
+        public bool Valid()
         {
             return !string.IsNullOrEmpty(Name);
         }

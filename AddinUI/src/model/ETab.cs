@@ -14,7 +14,7 @@ namespace AddinUI.model
 
         public Guid Id { get; set; }
         public string DisplayName { get; set; }
-        public string Discription { get; set; }
+        public string Description { get; set; }
         public IList<EGroup> Groups
         {
             get
