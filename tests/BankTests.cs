@@ -36,7 +36,7 @@ namespace Tests
         /// <summary>GlobalPaper is named only here, so Mono initializes it after StageConfig is set.</summary>
         private static void Use(string xd, string km)
         {
-            GlobalPaper.StudySectioinId = xd;
+            GlobalPaper.StudySectionId = xd;
             GlobalPaper.SubjectId = km;
         }
 

@@ -45,7 +45,7 @@ namespace DocxParse
         {
             if (OfficeCache.WordApplication != null)
             {
-                String version = ((Microsoft.Office.Interop.Word._Application)OfficeCache.WordApplication).Version;
+                String version = OfficeCache.WordApplication.Version;
                 if (version.Equals("12.0"))
                 {
                     WDMessageBox.ShowInformation("该功能当前暂不支持word 2007，您可以升级到word 2010或以上的版本来使用！");
@@ -95,7 +95,7 @@ namespace DocxParse
             CloudResource.Forms.FmPaperUpLoad upload = null;
             if (IAddin.OfficeCache.WordApplication != null)
             {
-                upload = new CloudResource.Forms.FmPaperUpLoad((Microsoft.Office.Interop.Word.Application)(OfficeCache.WordApplication), ((Microsoft.Office.Interop.Word._Application)OfficeCache.WordApplication).ActiveDocument.Path, ((Microsoft.Office.Interop.Word._Application)OfficeCache.WordApplication).ActiveDocument.Name);
+                upload = new CloudResource.Forms.FmPaperUpLoad(OfficeCache.WordApplication, OfficeCache.WordApplication.ActiveDocument.Path, OfficeCache.WordApplication.ActiveDocument.Name);
                 upload.StartPosition = System.Windows.Forms.FormStartPosition.CenterScreen;
                 // Modal, so the handler returns only after the upload dialog closes.
                 upload.ShowDialog();

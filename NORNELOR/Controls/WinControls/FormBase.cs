@@ -73,7 +73,7 @@ namespace NORNELOR.Controls.WinControls
         /// <summary>
         /// 最小化按钮是否可见
         /// </summary>
-        public bool MixVisible
+        public bool MinVisible
         {
             get { return _min.Visible; }
             set { _min.Visible = value; }

@@ -22,7 +22,7 @@ namespace CloudResource.Forms
             tvwDirectory.ImageList = treeImage;
             tvwDirectory.ShowLines = false;
             tvwDirectory.ShowPlusMinus = false;
-            MixVisible = true;
+            MinVisible = true;
             MaxVisible = false;
         }
         public delegate void dSelectNode(Directory selectDirectory);

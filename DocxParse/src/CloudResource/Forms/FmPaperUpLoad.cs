@@ -61,12 +61,12 @@ namespace CloudResource.Forms
         /// <summary>
         /// 资源分类categoryId
         /// </summary>
-        private string _resTypeLevel1 = "25447";
+        private string _resTypeLevel1 = GlobalPaper.BasicResId;
 
         /// <summary>
         /// 资源分类categoryId
         /// </summary>
-        private string _resTypeLevel2 = "25486";
+        private string _resTypeLevel2 = GlobalPaper.BasicPaperId;
 
         #region 构造函数
         public FmPaperUpLoad(string documentPath, string documentName)
@@ -78,9 +78,9 @@ namespace CloudResource.Forms
             m_DocumentPath = documentPath;
             m_zygs = getExtendName(documentName);
             EventLoad();
-            this.Load += FmResourceUpLoad_Load;
+            this.Load += FmPaperUpLoad_Load;
             MaxVisible = false;
-            MixVisible = true;
+            MinVisible = true;
             if (_jSetting == null)
             {
                 _jSetting = new JsonSerializerSettings() { NullValueHandling = NullValueHandling.Ignore };
@@ -106,9 +106,9 @@ namespace CloudResource.Forms
             m_DocumentName = documentName;
             m_DocumentPath = documentPath;
             EventLoad();
-            this.Load += FmResourceUpLoad_Load;
+            this.Load += FmPaperUpLoad_Load;
             MaxVisible = false;
-            MixVisible = true;
+            MinVisible = true;
             if (_jSetting == null)
             {
                 _jSetting = new JsonSerializerSettings() { NullValueHandling = NullValueHandling.Ignore };
@@ -131,9 +131,9 @@ namespace CloudResource.Forms
             m_DocumentPath = documentPath;
             m_zygs = getExtendName(documentName);
             EventLoad();
-            this.Load += FmResourceUpLoad_Load;
+            this.Load += FmPaperUpLoad_Load;
             MaxVisible = false;
-            MixVisible = true;
+            MinVisible = true;
             if (_jSetting == null)
             {
                 _jSetting = new JsonSerializerSettings() { NullValueHandling = NullValueHandling.Ignore };
@@ -156,7 +156,7 @@ namespace CloudResource.Forms
         }
 
         #region 窗体载入事件
-        private void FmResourceUpLoad_Load(object sender, EventArgs e)
+        private void FmPaperUpLoad_Load(object sender, EventArgs e)
         {
             // The handle is read here on the UI thread and kept because setProgress and showInfor
             // run on a worker thread and post to it through SendMessage.
@@ -180,7 +180,7 @@ namespace CloudResource.Forms
         /// </summary>
         private void InitAddCombox()
         {
-            AddResoureChild("0", this.cbxResType, () =>
+            AddResourceChild("0", this.cbxResType, () =>
             {
                 foreach (ComBoxItem item in cbxResType.Items)
                 {
@@ -213,12 +213,12 @@ namespace CloudResource.Forms
         }
 
         /// <summary>
-        /// Lets only digits and backspace (character 8) into the points box; CheckDataInfo still
+        /// Lets only digits and backspace into the points box; CheckDataInfo still
         /// checks the parsed range.
         /// </summary>
         private void tbxIntegral_KeyPress(object sender, KeyPressEventArgs e)
         {
-            if (Char.IsNumber(e.KeyChar) || (e.KeyChar == 8))
+            if (Char.IsNumber(e.KeyChar) || (e.KeyChar == (char)Keys.Back))
             {
 
             }
@@ -238,17 +238,17 @@ namespace CloudResource.Forms
             ComBoxItem item = cbxResType.SelectedItem as ComBoxItem;
             if (item != null && item.ID != string.Empty && item.ID != "0")
             {
-                AddResoureChild(item.ID, this.cbxResTypeChild, () =>
+                AddResourceChild(item.ID, this.cbxResTypeChild, () =>
                 {
                     // The default second-level category is picked only on the first fill, so later
                     // user changes of the first level are not overridden.
                     if (this._isFirstLoadResType)
                     {
-                        foreach (ComBoxItem itemTyep in cbxResTypeChild.Items)
+                        foreach (ComBoxItem itemType in cbxResTypeChild.Items)
                         {
-                            if (itemTyep.ID == _resTypeLevel2)
+                            if (itemType.ID == _resTypeLevel2)
                             {
-                                cbxResTypeChild.SelectedItem = itemTyep;
+                                cbxResTypeChild.SelectedItem = itemType;
                                 break;
                             }
                         }
@@ -275,7 +275,7 @@ namespace CloudResource.Forms
             ComBoxItem item = cbxResTypeChild.SelectedItem as ComBoxItem;
             if (item != null && item.ID != string.Empty && item.ID != "0")
             {
-                AddResoureChild(item.ID, this.cbxResTypeChildChild);
+                AddResourceChild(item.ID, this.cbxResTypeChildChild);
                 this.cbxResTypeChildChild.Text = "---请选择---";
             }
             else
@@ -311,7 +311,7 @@ namespace CloudResource.Forms
             if (item != null && item.ID != string.Empty && item.ID != "0")
             {
                 m_xd = item.ID;
-                AddGridByStudySection(item.ID, this.cbxGrade);
+                AddGradeByStudySection(item.ID, this.cbxGrade);
                 this.cbxGrade.Text = "---请选择---";
                 // On the first load the grade from StageConfig is preselected, which in turn fills
                 // the subject list.
@@ -339,7 +339,7 @@ namespace CloudResource.Forms
         /// </summary>
         /// <param name="id">学段</param>
         /// <param name="cbxGrad"></param>
-        private void AddGridByStudySection(string id, ComboBox cbxGrad)
+        private void AddGradeByStudySection(string id, ComboBox cbxGrad)
         {
             // The list is rebuilt from fixed codes per stage: 02 primary, 03 junior, 04 senior;
             // any other id leaves the list empty.
@@ -731,21 +731,21 @@ namespace CloudResource.Forms
         /// </summary>
         /// <param name="id"></param>
         /// <param name="combox"></param>
-        private void AddResoureChild(string id, ComBoxEx combox, Action action = null)
+        private void AddResourceChild(string id, ComBoxEx combox, Action action = null)
         {
             // BeginInvoke queues the fill on the UI thread, so it is safe to call from
             // InitAddCombox's worker thread; the optional action runs after the items are added.
-            BeginInvoke(new GetResoureChild_Invoke(GetResoureChild), id, combox, action);
+            BeginInvoke(new GetResourceChild_Invoke(GetResourceChild), id, combox, action);
         }
 
-        private delegate void GetResoureChild_Invoke(string id, ComBoxEx combox, Action callback);
+        private delegate void GetResourceChild_Invoke(string id, ComBoxEx combox, Action callback);
 
         /// <summary>
         /// 获取某个资源分类下的子类
         /// </summary>
         /// <param name="id"></param>
         /// <param name="combox"></param>
-        private void GetResoureChild(string id, ComboBox combox, Action action)
+        private void GetResourceChild(string id, ComboBox combox, Action action)
         {
             //获取资源二级分类
             JsResourceType resourceTypeList = resourceSearch.GetResourceCategory(id);
@@ -814,7 +814,7 @@ namespace CloudResource.Forms
         /// <param name="combox"></param>
         private void AddStudySectionChild(string id, ComBoxEx combox, Action callback)
         {
-            BeginInvoke(new GetResoureChild_Invoke(GetStudySectionChild), id, combox, callback);
+            BeginInvoke(new GetResourceChild_Invoke(GetStudySectionChild), id, combox, callback);
         }
 
         /// <summary>
@@ -825,11 +825,11 @@ namespace CloudResource.Forms
         private void GetStudySectionChild(string id, ComboBox combox, Action callback)
         {
             //获取学段
-            JsCodeTable studySectiondList = resourceSearch.GetStudySection();
+            JsCodeTable studySectionList = resourceSearch.GetStudySection();
             combox.Items.Clear();
             ComBoxItem citem = new ComBoxItem("0", "---请选择---");
             combox.Items.Add(citem);
-            foreach (Code type in studySectiondList.content)
+            foreach (Code type in studySectionList.content)
             {
                 ComBoxItem item = new ComBoxItem(type.code, type.codedesc);
                 combox.Items.Add(item);
@@ -843,7 +843,7 @@ namespace CloudResource.Forms
         /// <param name="combox"></param>
         private void AddGradeChild(string id, ComBoxEx combox, Action callback)
         {
-            BeginInvoke(new GetResoureChild_Invoke(GetGradeChild), id, combox, callback);
+            BeginInvoke(new GetResourceChild_Invoke(GetGradeChild), id, combox, callback);
         }
 
         /// <summary>
@@ -872,7 +872,7 @@ namespace CloudResource.Forms
         /// <param name="combox"></param>
         private void AddSubjectChild(string id, ComBoxEx combox, Action callback)
         {
-            BeginInvoke(new GetResoureChild_Invoke(GetSubjectChild), id, combox, callback);
+            BeginInvoke(new GetResourceChild_Invoke(GetSubjectChild), id, combox, callback);
         }
 
         /// <summary>
@@ -947,7 +947,7 @@ namespace CloudResource.Forms
         /// <param name="combox"></param>
         private void AddVersionChild(string issuerid, ComBoxEx combox, Action callback)
         {
-            BeginInvoke(new GetResoureChild_Invoke(GetVersionChild), issuerid, combox, callback);
+            BeginInvoke(new GetResourceChild_Invoke(GetVersionChild), issuerid, combox, callback);
         }
 
         /// <summary>
@@ -987,7 +987,7 @@ namespace CloudResource.Forms
             var zymc = tbxResName.Text.Trim().Replace("\\", "").Replace("/", "");
 
             m_zymc = string.IsNullOrEmpty(zymc) ? m_DocumentName : zymc;
-            CheckRbtShareArear();
+            CheckRbtShareArea();
             // An empty points box is allowed and leaves m_zyjf null; otherwise the value must
             // parse and lie between 1 and 9999999.
             if (tbxIntegral.Text != string.Empty)
@@ -1028,7 +1028,7 @@ namespace CloudResource.Forms
         /// Share scope codes: 01 none, 02 school, 03 district, 04 city; rbtNoShare is checked on
         /// load so one of them is always set.
         /// </summary>
-        private void CheckRbtShareArear()
+        private void CheckRbtShareArea()
         {
             if (rbtNoShare.Checked)
             {

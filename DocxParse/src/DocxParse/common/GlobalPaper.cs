@@ -9,7 +9,7 @@ namespace DocxParse.common
         /// Read once when the class is first used, so later stage, grade or course changes are not
         /// picked up here.
         /// </summary>
-        public static String StudySectioinId = IAddin.Stage.StageConfig.Stage.ID;
+        public static String StudySectionId = IAddin.Stage.StageConfig.Stage.ID;
         public static String GradeId = IAddin.Stage.StageConfig.Grade.ID;
         public static String SubjectId = IAddin.Stage.StageConfig.Course.ID;
         /// <summary>

@@ -49,23 +49,23 @@ namespace DocxParse.control
         /// <summary>
         /// 闪烁次数
         /// </summary>
-        int _flashQuality = 5;
+        int _flashCount = 5;
         /// <summary>
         /// 报错颜色
         /// </summary>
-        Color _errorLabel = Color.Red;
+        Color _errorColor = Color.Red;
         /// <summary>
         /// 警告颜色
         /// </summary>
-        Color _warningLabel = Color.DarkGoldenrod;
+        Color _warningColor = Color.DarkGoldenrod;
         /// <summary>
         /// 成功颜色
         /// </summary>
-        Color _successLabel = Color.ForestGreen;
+        Color _successColor = Color.ForestGreen;
         /// <summary>
         /// 正在运行中颜色
         /// </summary>
-        Color _spanLabel = Color.Gray;
+        Color _runningColor = Color.Gray;
         #endregion
 
 
@@ -93,10 +93,10 @@ namespace DocxParse.control
         {
             // Each cycle is 100 ms of gray followed by 300 ms of the result colour. With 5 cycles
             // the flash lasts about 2 seconds and ends on the result colour.
-            for (int i = _flashQuality; i != 0 ; i--)
+            for (int i = _flashCount; i != 0 ; i--)
             {
                 // BackColor is posted to the label's UI thread; only the sleeps run on the pool thread.
-                LabelFlash.BeginInvoke(new MethodInvoker(() => LabelFlash.BackColor = _spanLabel));
+                LabelFlash.BeginInvoke(new MethodInvoker(() => LabelFlash.BackColor = _runningColor));
                 Thread.Sleep(_flashTick);
                 LabelFlash.BeginInvoke(new MethodInvoker(() => LabelFlash.BackColor = getColor(type)));
                 Thread.Sleep(_flashTick + 200);
@@ -106,15 +106,15 @@ namespace DocxParse.control
             switch (type)
             {
                 case CheckResultType.Error:
-                    return _errorLabel;
+                    return _errorColor;
                 case CheckResultType.Success:
-                    return _successLabel;
+                    return _successColor;
                 case CheckResultType.Warning:
-                    return _warningLabel;
+                    return _warningColor;
                 // Any other value, CheckResultType.none included, falls back to the success
                 // colour.
                 default:
-                    return _successLabel;
+                    return _successColor;
             }
         
         }

@@ -56,7 +56,7 @@ namespace DocxParse.control
         /// <summary>
         /// 是否解析中
         /// </summary>
-        private bool isParsering = false;
+        private bool isParsing = false;
         /// <summary>
         /// Word应用程序
         /// </summary>
@@ -187,12 +187,12 @@ namespace DocxParse.control
                 return;
             }
             // isValidDocx wraps the whole parse. It refuses an empty document or a parse already
-            // in progress, and it clears isParsering if anything throws.
+            // in progress, and it clears isParsing if anything throws.
             isValidDocx(new Action(() =>
             {
                 //文档保存成一个docx
                 string fileid = Guid.NewGuid().ToString().ToLower();
-                isParsering = true;
+                isParsing = true;
                 //移除提示标注文字                
                 replaceMarkup();
                 string zipdir, temProfile, zipsavedirpath;
@@ -200,7 +200,7 @@ namespace DocxParse.control
                 // Per the existing note, saveTemp must come first. SaveAs2 rebinds the active
                 // document to each new path in turn, so the active document ends up as the analyse
                 // copy.
-                saveOrginal(fileid, out zipdir);//由于保存速度缘故超执行，所以先执行temProfile再执行temDocx                
+                saveOriginal(fileid, out zipdir);//由于保存速度缘故超执行，所以先执行temProfile再执行temDocx                
                 //识别              
                 string uploadDir;
                 DocX temDocx = DocX.Load(temProfile);
@@ -238,7 +238,7 @@ namespace DocxParse.control
                 {
                     WDMessageBox.ShowError("当前文档中不存在合格的试题区域标识！");
                 }
-                isParsering = false;
+                isParsing = false;
             }));
            
 
@@ -389,7 +389,7 @@ namespace DocxParse.control
         /// </summary>
         /// <param name="dir"></param>
         /// <returns></returns>
-        private string saveOrginal(string fileid, out string dir)
+        private string saveOriginal(string fileid, out string dir)
         {
             dir = Path.Combine(TempFileManager.GetPath(GroupType.OtherTemp, IAddin.Module.ExamAnalyse), fileid);
             return saveToDocx(dir, fileid);
@@ -434,7 +434,7 @@ namespace DocxParse.control
                 WDMessageBox.ShowInformation("当前文档中不存在试题，请先打开要识别的试题文件！");
                 return;
             }
-            if (isParsering) {
+            if (isParsing) {
                 WDMessageBox.ShowInformation("正在解析中...！");
                 return;
             }
@@ -444,13 +444,13 @@ namespace DocxParse.control
             }
             catch (ArgumentOutOfRangeException outRange)
             {
-                isParsering = false;
+                isParsing = false;
                 WDMessageBox.ShowError("请确认各区域标签是否添加正确！");
                 Logger.ErrorWriteLog(outRange.ToString());
             }
             catch (Exception exc)
             {
-                isParsering = false;
+                isParsing = false;
                 WDMessageBox.ShowError(exc.Message.ToString());
                 Logger.ErrorWriteLog(exc.ToString());
             }
@@ -476,9 +476,9 @@ namespace DocxParse.control
             TitleType t = ComponentCache.Instance.SearchKey.TitleTypeConfig.CurrentTitleMode;
             docx = DocParser.FormattingDocx(docx, t, new FormatRule_Standard());
             KeysFinder keysFinder = new KeysFinder(ComponentCache.Instance.SearchKey);
-            NORNELOR.WordImport.DocParse.ExaminationParser paster = new NORNELOR.WordImport.DocParse.ExaminationParser(docx, keysFinder);
-            paster.Start();
-            _examination = paster.Examination;
+            NORNELOR.WordImport.DocParse.ExaminationParser parser = new NORNELOR.WordImport.DocParse.ExaminationParser(docx, keysFinder);
+            parser.Start();
+            _examination = parser.Examination;
             return docx;
         }
         /// <summary>
@@ -532,12 +532,12 @@ namespace DocxParse.control
         /// 复制检查结果内容文字列表
         /// </summary>
         /// <param name="evaluate"></param>
-        /// <param name="decribe"></param>
+        /// <param name="describe"></param>
         /// <param name="error"></param>
         /// <param name="warning"></param>
         /// <param name="copyType"></param>
         private void copyResultText(AfterParserAbstractResult evaluate,
-                    AfterParserAbstractResult decribe,
+                    AfterParserAbstractResult describe,
                     AfterParserAbstractResult error,
                     AfterParserAbstractResult warning,
                     string copyType)
@@ -557,9 +557,9 @@ namespace DocxParse.control
             }
             else if (copyType.Equals("检查说明"))
             {
-                if (decribe.Content.Count > 0)
+                if (describe.Content.Count > 0)
                 {
-                    Clipboard.SetText(decribe.ResultText);
+                    Clipboard.SetText(describe.ResultText);
                 }
                 else
                 {

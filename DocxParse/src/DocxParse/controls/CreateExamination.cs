@@ -39,7 +39,7 @@ namespace DocxParse.controls
         private void btnSectionDirectory_Click(object sender, EventArgs e)
         {
             FmSectionDirectory form = new FmSectionDirectory();
-            form.SectionDirecotryRangeStart = OfficeCache.WordApplication.Selection.Start;
+            form.SectionDirectoryRangeStart = OfficeCache.WordApplication.Selection.Start;
             form.StartPosition = FormStartPosition.CenterScreen;
             form.ShowDialog();
         }

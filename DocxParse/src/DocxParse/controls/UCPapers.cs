@@ -30,7 +30,7 @@ namespace DocxParse.controls
 
         protected override ListViewItem[] GetPage(int pageIndex, out int total)
         {
-            JsPaper page = new RestHelper().GetPaperList(GlobalPaper.StudySectioinId, GlobalPaper.SubjectId, pageIndex, PageSize, GlobalPaper.BasicPaperId);
+            JsPaper page = new RestHelper().GetPaperList(GlobalPaper.StudySectionId, GlobalPaper.SubjectId, pageIndex, PageSize, GlobalPaper.BasicPaperId);
             total = page == null ? 0 : page.total;
             return page == null ? null : page.content.Select(p => new ListViewItem(new[] { p.zymc, p.zygs }) { Tag = p }).ToArray();
         }

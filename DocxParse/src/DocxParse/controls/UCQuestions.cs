@@ -30,7 +30,7 @@ namespace DocxParse.controls
 
         protected override ListViewItem[] GetPage(int pageIndex, out int total)
         {
-            JsQuestion page = new RestHelper().GetQuestionList(GlobalPaper.StudySectioinId, GlobalPaper.SubjectId, pageIndex, PageSize);
+            JsQuestion page = new RestHelper().GetQuestionList(GlobalPaper.StudySectionId, GlobalPaper.SubjectId, pageIndex, PageSize);
             total = page == null ? 0 : page.total;
             return page == null ? null : page.content.Select(q => new ListViewItem(new[] { q.tx, Shorten(q.tg) }) { Tag = q }).ToArray();
         }

@@ -50,7 +50,7 @@ namespace DocxParse.frm
         {
             btnCancle.Click += btnCancle_Click;
             btnInserKnowledgePoint.Click += btnInserKnowledgePoint_Click;
-            Load += FmSectionDirectory_Load;
+            Load += FmKnowledgePoint_Load;
             btnQuery.Click += btnQuery_Click;
             btnQueryAll.Click += btnQueryAll_Click;
             tvwDiectory.NodeMouseClick += tvwDiectory_NodeMouseClick;
@@ -73,22 +73,22 @@ namespace DocxParse.frm
             StartKnowledgePointByID(null, string.Empty);
         }
 
-        private void FmSectionDirectory_Load(object sender, EventArgs e)
+        private void FmKnowledgePoint_Load(object sender, EventArgs e)
         {
             StartKnowledgePointByID(null, string.Empty);
         }
 
         private void tvwDiectory_NodeMouseClick(object sender, TreeNodeMouseClickEventArgs e)
         {
-            var testNode = e.Node;
+            var clickedNode = e.Node;
             // Only leaves are expanded lazily. A node that already has children is never fetched
             // again, and a leaf that the server says has no children stays empty.
-            if (testNode == null || testNode.Nodes.Count > 0 || _isStartKeySearch)
+            if (clickedNode == null || clickedNode.Nodes.Count > 0 || _isStartKeySearch)
             {
                 return;
             }
-            var knowledgePoint = (KnowledgePoint)testNode.Tag;
-            StartKnowledgePointByID(testNode, knowledgePoint.id);
+            var knowledgePoint = (KnowledgePoint)clickedNode.Tag;
+            StartKnowledgePointByID(clickedNode, knowledgePoint.id);
         }
 
         //键盘查询知识点
@@ -105,27 +105,27 @@ namespace DocxParse.frm
             _getKnowledgePointHandler = new GetKnowledgePoint_Invoke(resSynBLL.GetKnowledgePointByInfo);
             // Runs GetKnowledgePointByInfo on a thread-pool thread. The callback therefore runs
             // off the UI thread and has to marshal through Invoke before it touches the tree.
-            _getKnowledgePointHandler.BeginInvoke(keyword, GlobalPaper.StudySectioinId, GlobalPaper.SubjectId, AsyncCallbackGetResSyncInfo, _getKnowledgePointHandler);
+            _getKnowledgePointHandler.BeginInvoke(keyword, GlobalPaper.StudySectionId, GlobalPaper.SubjectId, AsyncCallbackGetResSyncInfo, _getKnowledgePointHandler);
         }
 
         public void AsyncCallbackGetResSyncInfo(IAsyncResult asyncResult)
         {
-            var _knowledgePointResult = _getKnowledgePointHandler.EndInvoke(asyncResult);
-            if(_knowledgePointResult == null || !_knowledgePointResult.Success)
+            var knowledgePointResult = _getKnowledgePointHandler.EndInvoke(asyncResult);
+            if(knowledgePointResult == null || !knowledgePointResult.Success)
             {
                 _isStartSearch = false;
                 return;   
             }
-            if (_knowledgePointResult != null && _knowledgePointResult.content != null && _knowledgePointResult.content.Count > 0)
+            if (knowledgePointResult != null && knowledgePointResult.content != null && knowledgePointResult.content.Count > 0)
             {
                 Invoke((EventHandler)delegate
                 {
                     tvwDiectory.Nodes.Clear();
-                    var testNode = new TreeNode { Text = StageConfig.Course.Name };
-                    testNode.Tag = new KnowledgePoint { id = StageConfig.Course.ID, zsdmc = StageConfig.Course.Name };
-                    tvwDiectory.Nodes.Add(testNode);
-                    AddNode(tvwDiectory.Nodes[0], _knowledgePointResult.content);
-                    testNode.Expand();
+                    var rootNode = new TreeNode { Text = StageConfig.Course.Name };
+                    rootNode.Tag = new KnowledgePoint { id = StageConfig.Course.ID, zsdmc = StageConfig.Course.Name };
+                    tvwDiectory.Nodes.Add(rootNode);
+                    AddNode(tvwDiectory.Nodes[0], knowledgePointResult.content);
+                    rootNode.Expand();
                 });
             }
             else
@@ -150,13 +150,13 @@ namespace DocxParse.frm
         //通过知识点ID获取子知识点
         public void GetKnowledgePointChild(TreeNode node, string id)
         {
-            var _knowledgePointResult = resSynBLL.GetKnowledgePointByIDInfo(GlobalPaper.StudySectioinId, GlobalPaper.SubjectId, id);
-            if (_knowledgePointResult == null || !_knowledgePointResult.Success)
+            var knowledgePointResult = resSynBLL.GetKnowledgePointByIDInfo(GlobalPaper.StudySectionId, GlobalPaper.SubjectId, id);
+            if (knowledgePointResult == null || !knowledgePointResult.Success)
             {
                 _isStartSearch = false;
                 return;   
             }
-            if (_knowledgePointResult != null && _knowledgePointResult.content != null && _knowledgePointResult.content.Count > 0)
+            if (knowledgePointResult != null && knowledgePointResult.content != null && knowledgePointResult.content.Count > 0)
             {
                 Invoke((EventHandler)delegate
                 {
@@ -166,12 +166,12 @@ namespace DocxParse.frm
                     if (node == null && string.IsNullOrEmpty(id))
                     {
                         tvwDiectory.Nodes.Clear();
-                        var testNode2 = new TreeNode { Text = StageConfig.Course.Name };
-                        testNode2.Tag = new KnowledgePoint { id = StageConfig.Course.ID, zsdmc = StageConfig.Course.Name };
-                        tvwDiectory.Nodes.Add(testNode2);
-                        node = testNode2;
+                        var rootNode = new TreeNode { Text = StageConfig.Course.Name };
+                        rootNode.Tag = new KnowledgePoint { id = StageConfig.Course.ID, zsdmc = StageConfig.Course.Name };
+                        tvwDiectory.Nodes.Add(rootNode);
+                        node = rootNode;
                     }
-                    AddNode(node, _knowledgePointResult.content);
+                    AddNode(node, knowledgePointResult.content);
                     node.Expand();
                 });
             }
@@ -183,16 +183,16 @@ namespace DocxParse.frm
         {
             foreach (var point in list)
             {
-                var testNode = new TreeNode { Text = point.zsdmc };
-                testNode.Tag = point;
-                node.Nodes.Add(testNode);
+                var childNode = new TreeNode { Text = point.zsdmc };
+                childNode.Tag = point;
+                node.Nodes.Add(childNode);
                 // This recurses over the whole subtree returned by the server. childnode must not
                 // be null.
                 if (point.childnode.Count > 0)
                 {
-                    AddNode(testNode, point.childnode);
+                    AddNode(childNode, point.childnode);
                 }
-                testNode.Expand();
+                childNode.Expand();
             }
         }
 

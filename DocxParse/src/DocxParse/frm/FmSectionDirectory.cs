@@ -1,7 +1,6 @@
 using System;
 using System.Windows.Forms;
 using NORNELOR.Entity;
-using Word = Microsoft.Office.Interop.Word;
 
 namespace DocxParse.frm
 {
@@ -13,12 +12,12 @@ namespace DocxParse.frm
         private delegate void AddDirectory_Invoke(string id, TreeNode node);
         private delegate void AddSection_Invoke(JsVersion jsVersion, ComboBox cbxSection);
         private delegate void GetBookVersionChild_Invoke(string studysection, string grade, string subject, ComboBox combox);
-        private delegate JsVersion GetSectionDirecoty_Invoke(string id);
+        private delegate JsVersion GetSectionDirectory_Invoke(string id);
 
         private const string DefaultText = "---请选择---";
 
-        private GetSectionDirecoty_Invoke _getSectionHandler;
-        private string _addSectionDirecotry;
+        private GetSectionDirectory_Invoke _getSectionHandler;
+        private string _addSectionDirectory;
         private string _jcbbId;
         private string _jcid;
         private string _nj;
@@ -27,7 +26,7 @@ namespace DocxParse.frm
         /// <summary>
         /// 章节目录插入位置
         /// </summary>
-        public long SectionDirecotryRangeStart = -1L;
+        public long SectionDirectoryRangeStart = -1L;
 
         private NORNELOR.WordImport.Config.MarkupTemplate _markupTemplate = new NORNELOR.WordImport.Config.MarkupTemplate();
 
@@ -60,7 +59,7 @@ namespace DocxParse.frm
             if (item != null && item.ID != "0")
             {
                 _nj = item.ID;
-                InitVesionLoad();
+                InitVersionLoad();
                 cbxBookVersion.Text = DefaultText;
                 return;
             }
@@ -70,13 +69,13 @@ namespace DocxParse.frm
 
         private void FmSectionDirectory_Load(object sender, EventArgs e)
         {
-            AddGridByStudySection(DocxParse.common.GlobalPaper.StudySectioinId, cbxGrade);
+            AddGradeByStudySection(DocxParse.common.GlobalPaper.StudySectionId, cbxGrade);
         }
 
         /// <summary>
         /// 根据学段加载年级
         /// </summary>
-        private void AddGridByStudySection(string id, ComboBox cbxGrad)
+        private void AddGradeByStudySection(string id, ComboBox cbxGrad)
         {
             cbxGrad.Items.Clear();
             // The grade list depends on the study section id. For any id other than "02", "03" or
@@ -108,13 +107,13 @@ namespace DocxParse.frm
             }
         }
 
-        private void InitVesionLoad()
+        private void InitVersionLoad()
         {
             // BeginInvoke on the form queues the edition lookup on the UI thread after this
             // handler returns, so cbxBookVersion.Text is set to the default before the list is
             // filled.
             this.BeginInvoke(new GetBookVersionChild_Invoke(resSynBLL.GetIssuerChild),
-                new object[] { DocxParse.common.GlobalPaper.StudySectioinId, _nj, DocxParse.common.GlobalPaper.SubjectId, cbxBookVersion });
+                new object[] { DocxParse.common.GlobalPaper.StudySectionId, _nj, DocxParse.common.GlobalPaper.SubjectId, cbxBookVersion });
         }
 
         private void cbxBookVersion_SelectedIndexChanged(object sender, EventArgs e)
@@ -130,7 +129,7 @@ namespace DocxParse.frm
                 cbxSection.Items.Clear();
                 cbxSection.Text = DefaultText;
                 _jcbbId = item.ID;
-                _getSectionHandler = new GetSectionDirecoty_Invoke(resSynBLL.GetJCXXChild);
+                _getSectionHandler = new GetSectionDirectory_Invoke(resSynBLL.GetJCXXChild);
                 // This runs the lookup on a thread-pool thread. The handler instance is passed as
                 // state and also kept in _getSectionHandler, so the callback can call EndInvoke on
                 // the same delegate.
@@ -218,7 +217,7 @@ namespace DocxParse.frm
                     // so the "，" separators stay unambiguous, then grade, directory id, edition id
                     // and volume id, wrapped in the template's start/end marks and followed by the
                     // section separator.
-                    _addSectionDirecotry = _addSectionDirecotry + _markupTemplate.SectionSplitStart + child.Text.Replace("，", "") + "，" + _nj + "，" + ((Directory)child.Tag).id + "，" + _jcbbId + "，" + _jcid + _markupTemplate.SectionSplitEnd + _markupTemplate.SectionSplit;
+                    _addSectionDirectory = _addSectionDirectory + _markupTemplate.SectionSplitStart + child.Text.Replace("，", "") + "，" + _nj + "，" + ((Directory)child.Tag).id + "，" + _jcbbId + "，" + _jcid + _markupTemplate.SectionSplitEnd + _markupTemplate.SectionSplit;
                 }
                 // The recursion visits every descendant whether or not its parent is ticked, in
                 // depth-first order, which fixes the order of the output records.
@@ -234,14 +233,14 @@ namespace DocxParse.frm
             }
             if (tvwDiectory.Nodes[0].Checked)
             {
-                _addSectionDirecotry = _addSectionDirecotry + _markupTemplate.SectionSplitStart + tvwDiectory.Nodes[0].Text.Replace("，", "") + "，" + _nj + "，" + tvwDiectory.Nodes[0].Tag + _markupTemplate.SectionSplitEnd + _markupTemplate.SectionSplit;
+                _addSectionDirectory = _addSectionDirectory + _markupTemplate.SectionSplitStart + tvwDiectory.Nodes[0].Text.Replace("，", "") + "，" + _nj + "，" + tvwDiectory.Nodes[0].Tag + _markupTemplate.SectionSplitEnd + _markupTemplate.SectionSplit;
             }
             GetNode(tvwDiectory.Nodes[0]);
             // Start and end are the same position, so the range is empty and InsertAfter places
             // the text at that point without replacing any of the document.
-            object start = SectionDirecotryRangeStart;
-            object end = SectionDirecotryRangeStart;
-            ((Word._Application)IAddin.OfficeCache.WordApplication).ActiveDocument.Range(ref start, ref end).InsertAfter(_addSectionDirecotry);
+            object start = SectionDirectoryRangeStart;
+            object end = SectionDirectoryRangeStart;
+            IAddin.OfficeCache.WordApplication.ActiveDocument.Range(ref start, ref end).InsertAfter(_addSectionDirectory);
             this.Close();
         }
 
