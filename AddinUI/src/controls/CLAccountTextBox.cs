@@ -215,7 +215,7 @@ namespace AddinUI.controls
 				// Focus and select all so the user can retype at once.
 				this.Focus();
 				this.SelectAll();
-				return ("201");
+				return CLValidateConstants.MustInput;
 			}
 			//检查文本框中的内容(与TextMode配合使用)
 			if (!Validates())
@@ -225,7 +225,7 @@ namespace AddinUI.controls
 				this.SelectAll();
 				return (errMessage);
 			}
-			return ("200");
+			return CLValidateConstants.Success;
 		}
 
 		private void CLTextBox_KeyPress(object sender, KeyPressEventArgs e)

@@ -122,7 +122,7 @@ namespace AddinUI.forms
             timer.Stop();
             try
             {
-                if (!LoginCheck().Equals("200"))
+                if (!LoginCheck().Equals(CLValidateConstants.Success))
                 {
                     this._isLogining = false;
                     this.lbLogining.Visible = false;
@@ -245,15 +245,14 @@ namespace AddinUI.forms
         {
             lbZHErr.Text = "";
             lbPassErr.Text = "";
-            string relVal = "";
-            relVal = tbZH.CommonValidating();
-            if (!relVal.Equals("200"))
+            string relVal = tbZH.CommonValidating();
+            if (!relVal.Equals(CLValidateConstants.Success))
             {
                 lbZHErr.Text = CLValidateConstants.GetMsg(relVal);
                 return relVal;
             }
             relVal = tbPassWord.CommonValidating();
-            if (!relVal.Equals("200"))
+            if (!relVal.Equals(CLValidateConstants.Success))
             {
                 lbPassErr.Text = CLValidateConstants.GetMsg(relVal);
                 return relVal;

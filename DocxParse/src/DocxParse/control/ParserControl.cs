@@ -451,7 +451,7 @@ namespace DocxParse.control
             catch (Exception exc)
             {
                 isParsing = false;
-                WDMessageBox.ShowError(exc.Message.ToString());
+                WDMessageBox.ShowError(exc.Message);
                 Logger.ErrorWriteLog(exc.ToString());
             }
 
