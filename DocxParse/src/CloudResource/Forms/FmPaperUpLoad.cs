@@ -91,11 +91,11 @@ namespace CloudResource.Forms
         /// An empty document path means the document has never been saved, so ".docx" is appended
         /// to give the file name that CopyDocFile will save under.
         /// </summary>
-        public FmPaperUpLoad(Word.Application _application, string documentPath, string documentName)
+        public FmPaperUpLoad(Word.Application application, string documentPath, string documentName)
         {
             InitializeComponent();
 
-            m_applicationWord = _application;
+            m_applicationWord = application;
 
             if (documentPath == string.Empty)
             {
@@ -119,10 +119,10 @@ namespace CloudResource.Forms
         /// An empty document path means the presentation has never been saved, so ".pptx" is
         /// appended to give the file name that CopyDocFile will save under.
         /// </summary>
-        public FmPaperUpLoad(PowerPoint.Application _application, string documentPath, string documentName)
+        public FmPaperUpLoad(PowerPoint.Application application, string documentPath, string documentName)
         {
             InitializeComponent();
-            m_applicationPPT = _application;
+            m_applicationPPT = application;
             if (documentPath == string.Empty)
             {
                 documentName += ".pptx";
